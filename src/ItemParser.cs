@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Splits delimited lines into items; positions are zero-based.
 /// </summary>
-static class ItemParser
+static class StringSplitter
 {
 	public static string GetItem(string lin, int pos)
 	{
@@ -12,7 +12,7 @@ static class ItemParser
 
 		// The splitter is chosen from the line itself, so different lines may use different
 		// separators.
-		string ch = WordScoreEngine.GetSplitter(lin);
+		string ch = AppCore.GetSplitter(lin);
 		return GetItem(lin, ch, pos);
 	}
 
@@ -109,7 +109,7 @@ static class ItemParser
 	{
 		if (lin.Length == 0)
 			return 0;
-		string ch = WordScoreEngine.GetSplitter(lin);
+		string ch = AppCore.GetSplitter(lin);
 		return CountItems(lin, ch);
 
 	}

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Linq;
 using DorteTec;
 
-internal static class WordScoreEngine
+internal static class AppCore
 {
 	public static string version = "DorteTec β (gamma) - V1.00";
 	public static string WordFile;
@@ -167,14 +167,14 @@ internal static class WordScoreEngine
 			string first = "";
 			int differences = 0;
 			
-				for (int x = 1; x <= ItemParser.CountItems(sequence, mSplitter); x++) {
-					string item = ItemParser.GetItem(sequence, mSplitter, x).ToLower();
+				for (int x = 1; x <= StringSplitter.CountItems(sequence, mSplitter); x++) {
+					string item = StringSplitter.GetItem(sequence, mSplitter, x).ToLower();
 					string thevar = GetWordVar(answernum, item);
 					if (!myNativeLang.Contains(item)) {
 						if (VisualBasicCompat.Left(thevar.Trim(), 1) == "|") {
 							again = false;
 						} else {
-							thevar = ItemParser.GetItem(thevar.Trim(), "|", 0);
+							thevar = StringSplitter.GetItem(thevar.Trim(), "|", 0);
 						}
 					}
 					if (String.IsNullOrEmpty(thevar)) {
@@ -211,7 +211,7 @@ internal static class WordScoreEngine
 	
 	public static string engtrim(string lin)
 	{
-		string returnlin = VisualBasicCompat.Trim(ItemParser.GetItem(lin, "|", 0));
+		string returnlin = VisualBasicCompat.Trim(StringSplitter.GetItem(lin, "|", 0));
 		return returnlin;
 	}
 	
@@ -233,10 +233,10 @@ internal static class WordScoreEngine
 		
 		if (Wordsource.Length > 0) {
 			string splitter = GetSplitter(Wordsource);
-			string temp = GetTemplate(ItemParser.GetItem(Wordsource, splitter, 2));
+			string temp = GetTemplate(StringSplitter.GetItem(Wordsource, splitter, 2));
 			string splitter2 = GetSplitter(temp);
-			for (int i = 0; i <= ItemParser.CountItems(temp, splitter2); i++) {
-				lin = lin.Replace(marker + ItemParser.GetItem(temp, splitter2, i) + marker, ItemParser.GetItem(Wordsource, splitter, i));
+			for (int i = 0; i <= StringSplitter.CountItems(temp, splitter2); i++) {
+				lin = lin.Replace(marker + StringSplitter.GetItem(temp, splitter2, i) + marker, StringSplitter.GetItem(Wordsource, splitter, i));
 			}
 		}
 
@@ -247,7 +247,7 @@ internal static class WordScoreEngine
 	public static string GetVar(string datalin, string varname)
 	{
 		string splitter = GetSplitter(datalin);
-		string template = GetTemplate(ItemParser.GetItem(datalin, splitter, 2)).ToLower();
+		string template = GetTemplate(StringSplitter.GetItem(datalin, splitter, 2)).ToLower();
 		if (template.Length == 0) {
 			return "";
 		}
@@ -255,9 +255,9 @@ internal static class WordScoreEngine
 			return "";
 		}
 		string splittertemp = GetSplitter(template);
-		for (int items = ItemParser.CountItems(template, splittertemp), i = 0; i <= items; i++) {
-			if (ItemParser.GetItem(template, splittertemp, i) == varname.ToLower()) {
-				return ItemParser.GetItem(datalin, splitter, i);
+		for (int items = StringSplitter.CountItems(template, splittertemp), i = 0; i <= items; i++) {
+			if (StringSplitter.GetItem(template, splittertemp, i) == varname.ToLower()) {
+				return StringSplitter.GetItem(datalin, splitter, i);
 			}
 		}
 		return "";
@@ -269,21 +269,21 @@ internal static class WordScoreEngine
 		
 		string splitter = GetSplitter(datalin);
 		
-		string key = ItemParser.GetItem(datalin, splitter, 2);
+		string key = StringSplitter.GetItem(datalin, splitter, 2);
 		string template = GetTemplate(key);
 		string splittertemp = GetSplitter(template);
-		int items = ItemParser.CountItems(template, splittertemp);
+		int items = StringSplitter.CountItems(template, splittertemp);
 		if (splitter == null) {
 			splitter = "\\";
 		}
 		val = val.Replace(splitter, ""); //remove any splitter in the val exists
 		bool matchfound = false;
 		for (int i = 0; i <= items; i++) {
-			if (ItemParser.GetItem(template, splittertemp, i).ToLower() == varname.ToLower()) {
+			if (StringSplitter.GetItem(template, splittertemp, i).ToLower() == varname.ToLower()) {
 				ret += val + splitter;
 				matchfound = true;
 			} else {
-				ret += ItemParser.GetItem(datalin, splitter, i) + splitter;
+				ret += StringSplitter.GetItem(datalin, splitter, i) + splitter;
 			}
 		}
 		if (matchfound == false) {
@@ -302,12 +302,12 @@ internal static class WordScoreEngine
 		}
 		string scorevarnames = "";
 		string splitter = GetSplitter(datalin);
-		string key = ItemParser.GetItem(datalin, splitter, 2);
+		string key = StringSplitter.GetItem(datalin, splitter, 2);
 		string template = GetTemplate(key);
 		string splittertemp = GetSplitter(template);
-		int items = ItemParser.CountItems(template, splittertemp);
+		int items = StringSplitter.CountItems(template, splittertemp);
 		for (int j = 0; j <= items; j++) {
-			string wd = ItemParser.GetItem(template, splittertemp, j);
+			string wd = StringSplitter.GetItem(template, splittertemp, j);
 			if (wd.ToLower().Length >= 5) {
 				if (VisualBasicCompat.SafeSub(wd.ToLower(), 0, 5) == "score" && ValidScoreVars.Contains(";" + wd.ToLower() + ";")) {
 					if (scorevarnames.Length > 0) {
@@ -355,8 +355,8 @@ internal static class WordScoreEngine
 	
 		string scores = GetScoreVars(WordArray[wordnum]);
 		string splitter = GetSplitter(WordArray[wordnum]);
-		for (int i = 0; i <= ItemParser.CountItems(scores, splitter); i++) {
-			string scorevar = ItemParser.GetItem(scores, splitter, i);
+		for (int i = 0; i <= StringSplitter.CountItems(scores, splitter); i++) {
+			string scorevar = StringSplitter.GetItem(scores, splitter, i);
 			string myscore = GetWordVar(wordnum, scorevar);
 			int cScore = VisualBasicCompat.CInt(ScoreBlankVal);
 			if (myscore != "") {
@@ -468,8 +468,8 @@ internal static class WordScoreEngine
 		}
 		string scores = GetScoreVars(WordArray[i]);
 		string splitter = GetSplitter(WordArray[i]);
-		for (int j = 0; j <= ItemParser.CountItems(scores, splitter); j++) {
-			string scorevar = ItemParser.GetItem(scores, splitter, j);
+		for (int j = 0; j <= StringSplitter.CountItems(scores, splitter); j++) {
+			string scorevar = StringSplitter.GetItem(scores, splitter, j);
 			string myscore = GetWordVar(i, scorevar);
 			int cScore = VisualBasicCompat.CInt(ScoreBlankVal);
 			if (myscore != "") {
@@ -557,8 +557,8 @@ internal static class WordScoreEngine
 			
 			string scorevars = GetScoreVars(WordArray[ansrn]);
 			string splitter = GetSplitter(WordArray[ansrn]);
-			for (int i = 0; i <= ItemParser.CountItems(scorevars, splitter); i++) {
-				string scorevar = ItemParser.GetItem(scorevars, splitter, i);
+			for (int i = 0; i <= StringSplitter.CountItems(scorevars, splitter); i++) {
+				string scorevar = StringSplitter.GetItem(scorevars, splitter, i);
 				string myscore = GetWordVar(ansrn, scorevar);
 				int cScore = 999;
 				if (myscore != "") {
@@ -573,7 +573,7 @@ internal static class WordScoreEngine
 						string mymsg = "";
 						string ssplitter = GetSplitter(sequence);
 						for (int j = 0; j < 5; j++) {
-							string mItem = ItemParser.GetItem(sequence, ssplitter, j + 1);
+							string mItem = StringSplitter.GetItem(sequence, ssplitter, j + 1);
 							string thevar = GetWordVar(ansrn, mItem);
 							if (VisualBasicCompat.Left(thevar.Trim(), 1) == "|") {
 								
@@ -768,13 +768,13 @@ internal static class WordScoreEngine
 	public static int ReadWordLine(string Lin, int DestLoc, bool ramonly, ref StreamReader sr)
 	{
 		string splitter = GetSplitter(Lin);
-		string id = ItemParser.GetItem(Lin, splitter, 1);
+		string id = StringSplitter.GetItem(Lin, splitter, 1);
 		switch (id) {
 			case "DEF-V1":
 				if (ramonly == false) {
 					AddFilePoint("DEF");
 				}
-				settemplate(ItemParser.GetItem(Lin, splitter, 2), Lin, ramonly);
+				settemplate(StringSplitter.GetItem(Lin, splitter, 2), Lin, ramonly);
 				return 0;
 			case "QZL-V1":
 				if (ramonly == false) {
@@ -802,7 +802,7 @@ internal static class WordScoreEngine
 						AddFilePoint(Lin);
 					}
 					splitter = GetSplitter(Lin);
-					id = ItemParser.GetItem(Lin, splitter, 1);
+					id = StringSplitter.GetItem(Lin, splitter, 1);
 				}
 				return 0;
 			case "CMD-V1":
@@ -841,7 +841,7 @@ internal static class WordScoreEngine
 							AddFilePoint(Lin);
 						}
 						splitter = GetSplitter(Lin);
-						id = ItemParser.GetItem(Lin, splitter, 1);
+						id = StringSplitter.GetItem(Lin, splitter, 1);
 					}
 				}
 				return 0;
@@ -938,8 +938,8 @@ internal static class WordScoreEngine
 		}
 		string scorevars = GetScoreVars(WordArray[ans]);
 		string ssplitter = GetSplitter(WordArray[ans]);
-		int vn = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * (ItemParser.CountItems(scorevars, ssplitter) + 1));
-		string scorevar = ItemParser.GetItem(scorevars, ssplitter, vn);
+		int vn = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * (StringSplitter.CountItems(scorevars, ssplitter) + 1));
+		string scorevar = StringSplitter.GetItem(scorevars, ssplitter, vn);
 		return ";" + ans + ";" + scorevar;
 	}
 	
@@ -970,8 +970,8 @@ internal static class WordScoreEngine
 					string scorevars = GetScoreVars(WordArray[j]);
 					string splitter = GetSplitter(WordArray[j]);
 					
-					for (int u = 0; u < ItemParser.CountItems(scorevars, splitter) + 1; u++) {
-						string scorevar = ItemParser.GetItem(scorevars, splitter, u);
+					for (int u = 0; u < StringSplitter.CountItems(scorevars, splitter) + 1; u++) {
+						string scorevar = StringSplitter.GetItem(scorevars, splitter, u);
 						string myscore = GetWordVar(j, scorevar);
 						
 						//Calculate the weight of this word
@@ -1062,8 +1062,8 @@ internal static class WordScoreEngine
 				}
 			}
 			if (valid) {
-				for (int j = 1; j < ItemParser.CountItems(sequence, mSplitter); j++) {
-					string item = ItemParser.GetItem(sequence, mSplitter, j);
+				for (int j = 1; j < StringSplitter.CountItems(sequence, mSplitter); j++) {
+					string item = StringSplitter.GetItem(sequence, mSplitter, j);
 					if (GetWordVar(ans, item).Length == 0) {
 						valid = false;
 					}
@@ -1235,12 +1235,12 @@ internal static class WordScoreEngine
 				
 				string splitter = GetSplitter(WordArray[i]);
 				
-				string key = ItemParser.GetItem(WordArray[i], splitter, 2);
+				string key = StringSplitter.GetItem(WordArray[i], splitter, 2);
 				string template = GetTemplate(key);
 				string splittertemp = GetSplitter(template);
-				int items = ItemParser.CountItems(template, splittertemp);
+				int items = StringSplitter.CountItems(template, splittertemp);
 				for (int j = 0; j <= items; j++) {
-					string wd = ItemParser.GetItem(template, splittertemp, j).ToLower();
+					string wd = StringSplitter.GetItem(template, splittertemp, j).ToLower();
 					if (wd.ToLower().Length >= 5) {
 						if (VisualBasicCompat.SafeSub(wd.ToLower(), 0, 5) == "score" && ValidScoreVars.Contains(";" + wd + ";")) {
 							string myscore = GetWordVar(i, wd);
