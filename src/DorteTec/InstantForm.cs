@@ -21,6 +21,7 @@ namespace DorteTec
 
 		// Group boxes in file order, each with its full height in Tag.
 		List<GroupBox> groups = new List<GroupBox>();
+		Dictionary<string, ToolStripMenuItem> menuItems = new Dictionary<string, ToolStripMenuItem>();
 
 		public InstantForm(Form root, bool themed)
 		{
@@ -68,11 +69,12 @@ namespace DorteTec
 						RootForm.Controls.Add(menuStrip);
 						RootForm.MainMenuStrip = menuStrip;
 					}
-					ToolStripItem[] owner = parent == "" ? new ToolStripItem[0] : menuStrip.Items.Find(parent, true);
-					if (owner.Length > 0)
-						((ToolStripMenuItem)owner[0]).DropDownItems.Add(item);
+					ToolStripMenuItem owner;
+					if (menuItems.TryGetValue(parent, out owner))
+						owner.DropDownItems.Add(item);
 					else
 						menuStrip.Items.Add(item);
+					menuItems[name] = item;
 					return;
 				case "label":
 					ctl = new Label();
