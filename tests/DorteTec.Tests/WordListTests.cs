@@ -1,0 +1,85 @@
+using System.IO;
+using Xunit;
+
+namespace DorteTec.Tests
+{
+    public class WordListTests
+    {
+        [Fact]
+        public void WordFileLoadsChangesAndSavesBack()
+        {
+            Kit.Reset();
+            string file = Kit.WriteFile(Kit.TempDir(), "words.dat",
+                @"\DEF-V1\word\english\japanese\score",
+                @"\WRD-V1\word\cat\ねこ\3",
+                @",WRD-V1,word,dog,いぬ,");
+            AppCore.loadFile(file, false, false);
+
+            Assert.Equal(1, AppCore.MaxData);
+            Assert.Equal("ねこ", AppCore.GetWordVar(0, "japanese"));
+            Assert.Equal(3, AppCore.GetWordVarI(0, "score"));
+            // An empty field reads as 0, as Val reads it.
+            Assert.Equal(0, AppCore.GetWordVarI(1, "score"));
+
+            AppCore.SetWordVar(1, "score", "-4");
+            // A field the template lacks is added to the template.
+            AppCore.SetWordVar(0, "note", "pet");
+            AppCore.savescores(file);
+
+            Kit.Reset();
+            AppCore.loadFile(file, false, false);
+            Assert.Equal(1, AppCore.MaxData);
+            Assert.Equal("dog", AppCore.GetWordVar(1, "english"));
+            Assert.Equal(-4, AppCore.GetWordVarI(1, "score"));
+            Assert.Equal("pet", AppCore.GetWordVar(0, "note"));
+            Assert.False(File.Exists(file + ".bak"));
+        }
+
+        [Fact]
+        public void StringSplitterReadsItemsCountsAndBrackets()
+        {
+            // The first character of a line is its splitter, and positions count from 0.
+            Assert.Equal("b", StringSplitter.GetItem("/a/b/c", 2));
+            Assert.Equal("", StringSplitter.GetItem("/a/b", 5));
+            // CountItems gives the last position, one less than the number of items.
+            Assert.Equal(3, StringSplitter.CountItems("/a/b/c"));
+            Assert.Equal(2, StringSplitter.CountItems("a,,b", ","));
+            // Splitters inside brackets or quotes don't split.
+            Assert.Equal("(b,c)", StringSplitter.GetItem("a,(b,c),d", ",", 1, "("));
+            Assert.Equal("d", StringSplitter.GetItem("a,(b,c),d", ",", 2, "("));
+            Assert.Equal(3, StringSplitter.CountItems("a,(b,c),d", ",", "("));
+            Assert.Equal("\"x,y\"", StringSplitter.GetItem("1,\"x,y\",2", ",", 1, "\""));
+            Assert.Equal("{p,{q}}", StringSplitter.GetItem("{p,{q}},r", ",", 0, "{"));
+        }
+
+        [Fact]
+        public void IfBlocksInAWordFileTakeOneBranch()
+        {
+            Kit.Reset();
+            string file = Kit.WriteFile(Kit.TempDir(), "words.dat",
+                @"\DEF-V1\ini\IniVar\IniVal",
+                @"\DEF-V1\iif\criteria\var1\var2",
+                @"\INI-V1\ini\Level\2",
+                @"\IIF-V1\iif\==\%INI_Level%\2",
+                @"\INI-V1\ini\First\then",
+                @"\ELS-V1\iif",
+                @"\INI-V1\ini\First\else",
+                @"\EIF-V1\iif",
+                @"\IIF-V1\iif\>\%INI_Level%\5",
+                @"\INI-V1\ini\Second\then",
+                @"\ELS-V1\iif",
+                @"\INI-V1\ini\Second\else",
+                @"\EIF-V1\iif",
+                @"\IIF-V1\iif\inidefined\Missing",
+                @"\INI-V1\ini\Third\then",
+                @"\EIF-V1\iif",
+                @"\INI-V1\ini\After\yes");
+            AppCore.loadFile(file, false, false);
+
+            Assert.Equal("then", AppCore.GetIniVal("First", ""));
+            Assert.Equal("else", AppCore.GetIniVal("Second", ""));
+            Assert.Equal("none", AppCore.GetIniVal("Third", "none"));
+            Assert.Equal("yes", AppCore.GetIniVal("After", ""));
+        }
+    }
+}
