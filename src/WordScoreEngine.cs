@@ -205,7 +205,7 @@ internal static class AppCore
 		if (ct == 0) {
 			return "";
 		}
-		int rn = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * ct);
+		int rn = (int)(VisualBasicCompat.Rnd() * ct);
 		return returnlayout[rn];
 	}
 	
@@ -490,7 +490,7 @@ internal static class AppCore
 		
 		int safety = 0;
 		do {
-			ans = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * (MaxData + 1));
+			ans = (int)(VisualBasicCompat.Rnd() * (MaxData + 1));
 			safety++;
 			if (safety >= 10000) {
 				if (DeveloperMode != 0) {
@@ -516,7 +516,7 @@ internal static class AppCore
 		
 		do {
 			ok = true;
-			ans = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * (MaxData + 1));
+			ans = (int)(VisualBasicCompat.Rnd() * (MaxData + 1));
 			safety++;
 			
 			if (quizcount) {
@@ -552,7 +552,7 @@ internal static class AppCore
 		int safety = 0;
 		bool ret = true;
 		while (ct > 0 && safety < 100) {
-			int ansrn = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * (MaxData + 1));
+			int ansrn = (int)(VisualBasicCompat.Rnd() * (MaxData + 1));
 			safety++;
 			
 			string scorevars = GetScoreVars(WordArray[ansrn]);
@@ -934,11 +934,11 @@ internal static class AppCore
 			if (DeveloperMode != 0) {
 				VisualBasicCompat.MsgBox("Weighted random - tried to get a totally random word and couuld not (1)");
 			}
-			ans = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * (MaxData + 1));
+			ans = (int)(VisualBasicCompat.Rnd() * (MaxData + 1));
 		}
 		string scorevars = GetScoreVars(WordArray[ans]);
 		string ssplitter = GetSplitter(WordArray[ans]);
-		int vn = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * (StringSplitter.CountItems(scorevars, ssplitter) + 1));
+		int vn = (int)(VisualBasicCompat.Rnd() * (StringSplitter.CountItems(scorevars, ssplitter) + 1));
 		string scorevar = StringSplitter.GetItem(scorevars, ssplitter, vn);
 		return ";" + ans + ";" + scorevar;
 	}
@@ -1075,7 +1075,7 @@ internal static class AppCore
 			}
 			i++;
 		} while (QuizLayout[i] != null);
-		int rn = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * is2);
+		int rn = (int)(VisualBasicCompat.Rnd() * is2);
 		return its[rn];
 	}
 

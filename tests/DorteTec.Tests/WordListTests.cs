@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using Microsoft.VisualBasic;
 using Xunit;
 
 namespace DorteTec.Tests
@@ -80,6 +82,54 @@ namespace DorteTec.Tests
             Assert.Equal("else", AppCore.GetIniVal("Second", ""));
             Assert.Equal("none", AppCore.GetIniVal("Third", "none"));
             Assert.Equal("yes", AppCore.GetIniVal("After", ""));
+        }
+
+        [Fact]
+        public void RandomPicksStayInsideTheList()
+        {
+            Kit.Reset();
+            string file = Kit.WriteFile(Kit.TempDir(), "words.dat",
+                @"\DEF-V1\word\english\japanese\kanji\score",
+                @"\DEF-V1\qzl\Sequence\ScoreVar",
+                // Layout 0 asks for kanji, which no word has; layout 1 is the only valid one.
+                @"\QZL-V1\qzl\/kanji/english\score",
+                @"\QZL-V1\qzl\/english/japanese\score",
+                @"\WRD-V1\word\cat\ねこ\\0",
+                @"\WRD-V1\word\dog\いぬ\\0");
+            AppCore.loadFile(file, false, false);
+
+            for (int seed = 0; seed < 300; seed++)
+            {
+                VBMath.Rnd(-1);
+                VBMath.Randomize(seed);
+                Assert.InRange(AppCore.randans(false), 0, AppCore.MaxData);
+                Assert.InRange(AppCore.randansAll(), 0, AppCore.MaxData);
+                Assert.Equal(AppCore.QuizLayout[1], AppCore.GetTemplateByWordAndScoreVar(0, "score"));
+                Assert.Equal(1, AppCore.FindRandomQuizByWord(0, false));
+                Assert.EndsWith(";score", AppCore.weightedrandomliketotalrandom());
+                // No word is pending, so awakening looks at 100 random words and finds none.
+                Assert.True(AppCore.AwakenWord(1));
+            }
+        }
+
+        [Fact]
+        public void SafeModeNeverPicksAdultWords()
+        {
+            Kit.Reset();
+            string file = Kit.WriteFile(Kit.TempDir(), "words.dat",
+                @"\DEF-V1\word\english\category\score",
+                @"\WRD-V1\word\cat\animal\0",
+                @"\WRD-V1\word\xxx\Adult\0",
+                @"\WRD-V1\word\dog\animal\0");
+            AppCore.loadFile(file, false, false);
+            AppCore.safety = 1;
+            for (int seed = 0; seed < 100; seed++)
+            {
+                VBMath.Rnd(-1);
+                VBMath.Randomize(seed);
+                Assert.NotEqual(1, AppCore.randans(false));
+            }
+            Assert.Equal(0, AppCore.GetScore(1));
         }
     }
 }
