@@ -141,9 +141,9 @@ namespace DorteTec
                         var swap = 0;
                         do
                         {
-                            // Rnd() is below 1, so with MaxData 9 the scaled value runs from 1 up
-                            // to just under 10 before CInt rounds it.
-                            var w = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * AppCore.MaxData + 1d);
+                            // Rnd() is below 1, so with MaxData 9 the scaled value runs from 0 up
+                            // to just under 9 before CInt rounds it to 0..9.
+                            var w = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * AppCore.MaxData);
                             var temp = AppCore.WordArray[w];
                             AppCore.WordArray[w] = AppCore.WordArray[i];
                             AppCore.WordArray[i] = temp;

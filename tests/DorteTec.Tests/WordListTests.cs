@@ -113,6 +113,28 @@ namespace DorteTec.Tests
         }
 
         [Fact]
+        public void RandSortKeepsEveryWord()
+        {
+            Kit.Reset();
+            Kit.LoadWords("a,,", "b,,", "c,,", "d,,", "e,,");
+            var before = AppCore.WordArray.Take(5).OrderBy(w => w).ToArray();
+            for (int seed = 0; seed < 200; seed++)
+            {
+                VBMath.Rnd(-1);
+                VBMath.Randomize(seed);
+                clsTextCommand.DoTextCommand(null, "randsort");
+                Assert.Equal(before, AppCore.WordArray.Take(5).OrderBy(w => w).ToArray());
+                Assert.Null(AppCore.WordArray[5]);
+            }
+
+            // A list of one word keeps it.
+            Kit.Reset();
+            Kit.LoadWords("only,,");
+            clsTextCommand.DoTextCommand(null, "randsort");
+            Assert.Equal(",WRD-V1,word,only,,", AppCore.WordArray[0]);
+        }
+
+        [Fact]
         public void SafeModeNeverPicksAdultWords()
         {
             Kit.Reset();
