@@ -858,8 +858,8 @@ namespace DorteTec
 
             string yn  = VisualBasicCompat.InputBox (AppCore.version, "Ok to delete line,", "yes/no");
 
-            // Deletion goes ahead only if the reply is exactly "*yes*", ignoring case.
-            if (yn.ToLower() != "*yes*")  {
+            // Deletion goes ahead only if the reply contains "yes", ignoring case.
+            if (!yn.ToLower().Contains("yes"))  {
                 return;
             }
 

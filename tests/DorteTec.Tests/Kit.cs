@@ -119,6 +119,24 @@ namespace DorteTec.Tests
             return (T)parent.Controls.Find(name, true)[0];
         }
 
+        /// <summary>
+        /// Answers the next input box with reply, as a user would type it, from a timer on this
+        /// thread that runs while the box waits.
+        /// </summary>
+        public static void AnswerInputBox(string reply)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Text == AppCore.version);
+                if (box == null) return;
+                timer.Dispose();
+                box.Controls.OfType<TextBox>().First().Text = reply;
+                ((Button)box.AcceptButton).PerformClick();
+            };
+            timer.Start();
+        }
+
         public static T OpenForm<T>() where T : Form
         {
             return Application.OpenForms.OfType<T>().Last();

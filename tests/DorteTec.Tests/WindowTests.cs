@@ -1,0 +1,46 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DorteTec.Tests
+{
+    /// <summary>
+    /// The study windows: word-list and file editors, dictionary, quiz and flashcards, and the
+    /// text editor, keyboard, clock and Unicode converter.
+    /// </summary>
+    public class WindowTests
+    {
+        [Fact]
+        public void ListEditorChangesFindsAndDeletesWords()
+        {
+            Kit.Reset();
+            Kit.LoadWords("cat,ねこ,1", "dog,いぬ,2", "fish,さかな,3");
+            clsTextCommand.DoTextCommand(null, "listeditor");
+            var form = Kit.OpenForm<FrmListEditor>();
+            var grid = Kit.Get<DataGridView>(form, "dgrid");
+            Assert.Equal(3, grid.RowCount);
+
+            grid.CurrentCell = grid.Rows[1].Cells[1];
+            var vars = Kit.Get<ListBox>(form, "lstVars");
+            vars.SelectedIndex = 1;
+            Assert.Equal("japanese", Kit.Get<TextBox>(form, "txtVar").Text);
+            Assert.Equal("いぬ", Kit.Get<TextBox>(form, "txtVal").Text);
+            Kit.Get<TextBox>(form, "txtVal").Text = "イヌ";
+            Kit.Get<Button>(form, "btnSave").PerformClick();
+            Assert.Equal("イヌ", AppCore.GetWordVar(1, "japanese"));
+
+            Kit.Get<TextBox>(form, "txtSearch").Text = "さかな";
+            Kit.Get<Button>(form, "BtnSearch").PerformClick();
+            Assert.True(grid.Rows[2].Cells[0].Selected);
+
+            // The user answers the question with a plain "yes".
+            grid.CurrentCell = grid.Rows[1].Cells[1];
+            Kit.AnswerInputBox("yes");
+            Kit.Get<Button>(form, "btnDelete").PerformClick();
+            Assert.Equal(1, AppCore.MaxData);
+            Assert.Equal("fish", AppCore.GetWordVar(1, "english"));
+            Assert.Equal(2, grid.RowCount);
+        }
+    }
+}
