@@ -27,7 +27,8 @@ namespace DorteTec
                 tzonecount = AppCore.rangelimitI(AppCore.GetIniVal("ClockTimeZoneCount", "-1"), -1.0, 30.0, 1.0);
                 if (tzonecount == -1)
                 {
-                    timezones[0] = TimeZoneInfo.Local.DisplayName.ToString();
+                    timezones[0] = TimeZoneInfo.Local.Id.ToString();
+                    timezonesTitle[0] = "";
                     tzonecount++;
                 }
                 else

@@ -42,5 +42,22 @@ namespace DorteTec.Tests
             Assert.Equal("fish", AppCore.GetWordVar(1, "english"));
             Assert.Equal(2, grid.RowCount);
         }
+    
+        [Fact]
+        public void ClockShowsTheLocalZoneOnFirstOpen()
+        {
+            Kit.Reset();
+            clsTextCommand.DoTextCommand(null, "clock");
+            var form = Kit.OpenForm<FrmClock>();
+            Assert.Equal(System.TimeZoneInfo.Local.Id, Kit.Get<string[]>(form, "timezones")[0]);
+            Assert.Equal("", Kit.Get<string[]>(form, "timezonesTitle")[0]);
+            // The first row's hour box is filled with the colour of its time of day.
+            var chart = (System.Drawing.Bitmap)Kit.Get<PictureBox>(form, "pictureBox1").Image;
+            Assert.NotEqual(System.Drawing.Color.Black.ToArgb(), chart.GetPixel(4, 60).ToArgb());
+
+            form.Close();
+            Assert.Equal("0", AppCore.GetIniVal("ClockTimeZoneCount", ""));
+            Assert.Equal(System.TimeZoneInfo.Local.Id, AppCore.GetIniVal("ClockTimeZone0", ""));
+        }
     }
 }
