@@ -11,7 +11,7 @@ namespace DorteTec
 {
     public class frmTextEditor : Form
     {
-        private String[] linearray;
+        private String[] linearray = { "" };
 
         /// <summary>
         /// fontsz is both the line height in pixels and the glyph size.

@@ -59,5 +59,23 @@ namespace DorteTec.Tests
             Assert.Equal("0", AppCore.GetIniVal("ClockTimeZoneCount", ""));
             Assert.Equal(System.TimeZoneInfo.Local.Id, AppCore.GetIniVal("ClockTimeZone0", ""));
         }
+    
+        [Fact]
+        public void TextEditorTypesIntoANewWindow()
+        {
+            Kit.Reset();
+            clsTextCommand.DoTextCommand(null, "texteditor");
+            var form = Kit.OpenForm<frmTextEditor>();
+            foreach (Keys key in new[] { Keys.H, Keys.I, Keys.Return, Keys.A, Keys.Left, Keys.B })
+                Kit.Call(form, "frmTextEditor_KeyDown", form, new KeyEventArgs(key));
+            Assert.Equal(new[] { "hi", "ba" }, Kit.Get<string[]>(form, "linearray"));
+
+            Kit.Call(form, "frmTextEditor_KeyDown", form, new KeyEventArgs(Keys.Back));
+            Assert.Equal(new[] { "hi", "a" }, Kit.Get<string[]>(form, "linearray"));
+            // Larger text drawn from the glyph sheets.
+            Kit.Call(form, "toolStripMenuItem4_Click", form, System.EventArgs.Empty);
+            Kit.Call(form, "bMPRasterToolStripMenuItem_Click", form, System.EventArgs.Empty);
+            Assert.Equal(32, Kit.Get<int>(form, "fontsz"));
+        }
     }
 }
