@@ -762,8 +762,8 @@ namespace DorteTec
             int sd = lin.ToCharArray()[0];
             switch (sd)
             {
-                case 13: return "NewLine";
-                case 10: return "CR";
+                case 13: return "CR";
+                case 10: return "NewLine";
                 default: return "";
             }
         }

@@ -77,5 +77,23 @@ namespace DorteTec.Tests
             Kit.Call(form, "bMPRasterToolStripMenuItem_Click", form, System.EventArgs.Empty);
             Assert.Equal(32, Kit.Get<int>(form, "fontsz"));
         }
+    
+        [Fact]
+        public void UnicodeConverterNamesLineEnds()
+        {
+            Kit.Reset();
+            clsTextCommand.DoTextCommand(null, "unicodeconverter");
+            var form = Kit.OpenForm<FrmUnicodeConvert>();
+            Kit.Get<TextBox>(form, "textBox1").Text = "A\r\nB";
+            string table = Kit.Get<TextBox>(form, "textBox2").Text;
+            Assert.Contains("65         41     ", table);
+            Assert.Contains("13         d      CR", table);
+            Assert.Contains("10         a      NewLine", table);
+            Assert.Contains("&#65;&#13;&#10;&#66;", table);
+
+            Kit.Get<ComboBox>(form, "cboDataType").Text = "Html Unicode";
+            Kit.Get<TextBox>(form, "textBox1").Text = "&#x41;&#66;";
+            Assert.StartsWith("Text:" + System.Environment.NewLine + "AB", Kit.Get<TextBox>(form, "textBox2").Text);
+        }
     }
 }
