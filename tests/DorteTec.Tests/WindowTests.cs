@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -94,6 +95,134 @@ namespace DorteTec.Tests
             Kit.Get<ComboBox>(form, "cboDataType").Text = "Html Unicode";
             Kit.Get<TextBox>(form, "textBox1").Text = "&#x41;&#66;";
             Assert.StartsWith("Text:" + System.Environment.NewLine + "AB", Kit.Get<TextBox>(form, "textBox2").Text);
+        }
+    
+        static void AnswerRight(FrmQuestion quiz)
+        {
+            string answer = Kit.Get<string[]>(quiz, "quizanswer")[Kit.Get<int>(quiz, "quizpos")];
+            Control tile = Kit.Get<Control[]>(quiz, "butt").Skip(1).First(b => b.Text == answer);
+            Kit.Call(quiz, "ButtonClick", tile, EventArgs.Empty);
+        }
+
+        [Fact]
+        public void QuizScoreRisesWithAQuickAnswerAndFallsWhenTimeRunsOut()
+        {
+            Kit.Reset();
+            Kit.LoadWords("cat,ねこ,0", "dog,いぬ,0", "fish,さかな,0", "bird,とり,0", "tree,き,0");
+            // Two questions, as clsTextCommand opens the quiz, shown without its modal loop.
+            var quiz = new FrmQuestion(2, -1);
+            quiz.Show();
+
+            int word = Kit.Get<int>(quiz, "answernum");
+            int before = AppCore.GetWordVarI(word, "score");
+            Assert.Equal(AppCore.GetWordVar(word, "english"), Kit.Get<Label>(quiz, "LblQuestion").Text);
+            AnswerRight(quiz);
+            Assert.Equal(before + 1, AppCore.GetWordVarI(word, "score"));
+
+            word = Kit.Get<int>(quiz, "answernum");
+            before = AppCore.GetWordVarI(word, "score");
+            Kit.Set(quiz, "TimeRemaining", 0);
+            Kit.Call(quiz, "answered", "XXX-TimeRanOut", null);
+            AnswerRight(quiz);
+            Assert.Equal(before - 7, AppCore.GetWordVarI(word, "score"));
+            Assert.True(quiz.IsDisposed || !quiz.Visible);
+        }
+
+        [Fact]
+        public void FlashcardsShowAWordThenItsAnswerAndToggleOff()
+        {
+            Kit.Reset();
+            Kit.LoadFirstRunFile();
+            clsTextCommand.DoTextCommand(null, "mouseflash");
+            var card = AppCore.flashcardform;
+            Assert.True(card.Visible);
+            string[] lines = Kit.Get<string[]>(card, "flashcardline");
+            int word = Enumerable.Range(0, 12).Single(i => AppCore.GetWordVar(i, "english") == lines[0]);
+            Assert.Equal(AppCore.GetWordVar(word, "japanese"), lines[1]);
+            Assert.Equal(AppCore.GetWordVar(word, "romaji"), lines[2]);
+            // The next tick shows the whole card, three lines and more, under the prompt line.
+            int promptHeight = card.Height;
+            Kit.Call(card, "TmrNewWord_Tick", card, EventArgs.Empty);
+            Assert.True(card.Height > 2 * promptHeight);
+
+            clsTextCommand.DoTextCommand(null, "mouseflash");
+            Assert.Null(AppCore.flashcardform);
+            Assert.True(card.IsDisposed);
+        }
+
+        [Fact]
+        public void FileEditorRewritesTheFileAndKeepsABackup()
+        {
+            Kit.Reset();
+            string file = Kit.WriteFile(Kit.TempDir(), "list.txt",
+                @"\DEF-V1\word\english\japanese",
+                @"\WRD-V1\word\cat\ねこ",
+                @"\WRD-V1\word\dog\いぬ");
+            // As fileeditor opens it with the file its dialog returns.
+            var form = new FrmListEditor("file", file);
+            form.Show();
+            var grid = Kit.Get<DataGridView>(form, "dgrid");
+            Assert.Equal(3, grid.RowCount);
+
+            grid.CurrentCell = grid.Rows[2].Cells[1];
+            Kit.Get<ListBox>(form, "lstVars").SelectedIndex = 1;
+            Kit.Get<TextBox>(form, "txtVal").Text = "イヌ";
+            Kit.Get<Button>(form, "btnSave").PerformClick();
+
+            Assert.Equal(@"\WRD-V1\word\dog\イヌ\", File.ReadAllLines(file)[2]);
+            Assert.Equal(@"\WRD-V1\word\dog\いぬ", File.ReadAllLines(file + ".old")[2]);
+            Assert.Equal(-1, AppCore.MaxData);
+        }
+
+        [Fact]
+        public void DictionaryFindsAWordAndAddsItToTheList()
+        {
+            Kit.Reset();
+            Kit.LoadFirstRunFile();
+            clsTextCommand.DoTextCommand(null, "dictionary");
+            var form = Kit.OpenForm<frmSearch>();
+            form.TxtSearchFor.Text = "bird";
+            form.BtnSmartSearch.PerformClick();
+            var grid = Kit.Get<DataGridView>(form, "dgrid");
+            Assert.Equal(1, grid.RowCount);
+            Assert.Equal("とり ", grid.Rows[0].Cells["japanese"].Value);
+
+            grid.CurrentCell = grid.Rows[0].Cells[2];
+            Assert.Contains("tori", form.RtbAdvancedResults.Text);
+            form.BtnSayIt.PerformClick();
+
+            form.BtnAdd.PerformClick();
+            Kit.Get<Button>(Kit.OpenForm<FrmListEditor>(), "BtnSaveAndClose").PerformClick();
+            Assert.Equal(12, AppCore.MaxData);
+            Assert.Equal("bird", AppCore.GetWordVar(12, "english"));
+            Assert.Equal("とり", AppCore.GetWordVar(12, "japanese"));
+            Assert.Equal("tori", AppCore.GetWordVar(12, "romaji"));
+        }
+
+        [Fact]
+        public void KeyboardTypesDeletesAndJumpsRows()
+        {
+            Kit.Reset();
+            clsTextCommand.DoTextCommand(null, "onscreenkeyboard");
+            var osk = Kit.OpenForm<FrmOsk>();
+            int size = Kit.Get<int>(osk, "xscale");
+            // Row -1 is the text bar with its buttons; the key rows start below it.
+            Action<int, int> tap = (col, row) => Kit.Call(osk, "pictureBox1_MouseUp", osk,
+                new MouseEventArgs(MouseButtons.Left, 1, col * size + 3, (row + 1) * size + 3, 0));
+            int bar = Kit.Get<int>(osk, "maxx") - 3;
+
+            tap(0, 1);
+            tap(3, 4);
+            tap(2, 1);
+            Assert.Equal("q e", osk.mytext);
+            tap(bar - 2, -1);
+            Assert.Equal("q ", osk.mytext);
+            // The # key jumps to the symbol row.
+            tap(0, 4);
+            tap(0, 0);
+            Assert.Equal("q !", osk.mytext);
+            tap(bar - 3, -1);
+            Assert.Equal("", osk.mytext);
         }
     }
 }
