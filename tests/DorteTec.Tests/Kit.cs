@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text;
 using System.Windows.Forms;
 using DorteTec;
 using Xunit;
@@ -61,7 +60,7 @@ namespace DorteTec.Tests
         public static string WriteFile(string dir, string name, params string[] lines)
         {
             string path = Path.Combine(dir, name);
-            File.WriteAllLines(path, lines, Encoding.UTF8);
+            File.WriteAllLines(path, lines);
             return path;
         }
 

@@ -161,5 +161,28 @@ namespace DorteTec.Tests
             Assert.Contains("Learned words:1", report);
             Assert.Contains("Pending words:1", report);
         }
+    
+        [Fact]
+        public void HelpOpensTheSubjectInTheNamedBrowser()
+        {
+            Kit.Reset();
+            // A stand-in browser that writes down the address it is given.
+            string dir = Kit.TempDir();
+            string browser = Kit.WriteFile(dir, "browser.sh", "#!/bin/sh", "echo \"$1\" > \"$0.url\"");
+            System.Diagnostics.Process.Start("chmod", "+x " + browser).WaitForExit();
+            AppCore.SetIniVal("WebBrowser", browser);
+
+            var menu = new frmInstantForm(AppCore.respath + "\\frm\\MainMenu.frm");
+            menu.Show();
+            menu.MainMenuStrip.Items["mnuHelp"].PerformClick();
+            for (int i = 0; i < 100 && !File.Exists(browser + ".url"); i++)
+                System.Threading.Thread.Sleep(50);
+            System.Threading.Thread.Sleep(100);
+            string url = File.ReadAllText(browser + ".url").Trim();
+            Assert.Equal("file:///" + AppCore.respath + "/hlp/index.html#MainMenu", url);
+            string page = File.ReadAllText(AppCore.respath + "/hlp/index.html");
+            foreach (string subject in new[] { "MainMenu", "TimeChart", "UnicodeConverter", "WordlistEditor" })
+                Assert.Contains("name=\"" + subject + "\"", page);
+        }
     }
 }

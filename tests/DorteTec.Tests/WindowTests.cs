@@ -77,6 +77,13 @@ namespace DorteTec.Tests
             Kit.Call(form, "toolStripMenuItem4_Click", form, System.EventArgs.Empty);
             Kit.Call(form, "bMPRasterToolStripMenuItem_Click", form, System.EventArgs.Empty);
             Assert.Equal(32, Kit.Get<int>(form, "fontsz"));
+
+            // Load and Save ask for the encoding in res/frm/FileFormat.frm.
+            var format = new frmInstantForm(AppCore.respath + "\\frm\\FileFormat.frm");
+            format.Show();
+            Kit.Find<ComboBox>(format, "ini_SelectedFileFormat").Text = "utf-16";
+            Kit.Find<Button>(format, "btnOk").PerformClick();
+            Assert.Equal("utf-16", AppCore.GetIniVal("SelectedFileFormat", ""));
         }
     
         [Fact]
