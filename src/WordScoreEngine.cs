@@ -81,7 +81,8 @@ internal static class AppCore
 		for (i = 0; ArrayTemplateName[i] != null; i++) {
 			if (ArrayTemplateName[i].ToLower() == tmp.ToLower()) {
 				ArrayTemplate[i] = lin;
-				ArrayTemplateRam[i] = ramonly;
+				// A template the word file defined stays one that is saved back.
+				ArrayTemplateRam[i] = ArrayTemplateRam[i] && ramonly;
 				return;
 			}
 		}

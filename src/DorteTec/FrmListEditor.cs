@@ -395,6 +395,8 @@ namespace DorteTec
                 VisualBasicCompat.Rename (mydata, mydata + ".old");
                 VisualBasicCompat.Rename(mydata + ".new", mydata);
 
+                btnRefresh_Click(null, null);
+
             }
 
             else if (mymode == "add" )
@@ -453,7 +455,7 @@ namespace DorteTec
             if (dgrid != null)
             {
                 // The current cell is saved before the rows are cleared, so the same cell can be
-                // selected again after the reload.
+                // selected again after the reload where its row still exists.
                 if (dgrid.CurrentCell != null)
                 {
                     rowno = dgrid.CurrentCell.RowIndex;
@@ -494,7 +496,7 @@ namespace DorteTec
             }
 
 
-            if (rowno >= 0)
+            if (rowno >= 0 && rowno < dgrid.RowCount)
             {
                 dgrid.ClearSelection();
                 dgrid.CurrentCell = dgrid.Rows[rowno].Cells[colno];
@@ -778,7 +780,8 @@ namespace DorteTec
                     string line = GetLine((int)dgrid.Rows[i].Cells[0].Value);
                     if (line.ToLower().Contains(txtSearch.Text.ToLower()))
                     {
-                        dgrid.Rows[i].Cells[0].Selected = true;
+                        // The found row becomes the current one, as the list selects its line.
+                        dgrid.CurrentCell = dgrid.Rows[i].Cells[0];
                         return;
                     }
 

@@ -31,17 +31,20 @@ namespace DorteTec.Tests
             Kit.Get<Button>(form, "btnSave").PerformClick();
             Assert.Equal("イヌ", AppCore.GetWordVar(1, "japanese"));
 
+            // The found row becomes the current one, so Delete acts on it; the user answers the
+            // question with a plain "yes".
             Kit.Get<TextBox>(form, "txtSearch").Text = "さかな";
             Kit.Get<Button>(form, "BtnSearch").PerformClick();
-            Assert.True(grid.Rows[2].Cells[0].Selected);
-
-            // The user answers the question with a plain "yes".
-            grid.CurrentCell = grid.Rows[1].Cells[1];
             Kit.AnswerInputBox("yes");
             Kit.Get<Button>(form, "btnDelete").PerformClick();
             Assert.Equal(1, AppCore.MaxData);
-            Assert.Equal("fish", AppCore.GetWordVar(1, "english"));
+            Assert.Equal("dog", AppCore.GetWordVar(1, "english"));
             Assert.Equal(2, grid.RowCount);
+
+            // A range smaller than the row picked before keeps the window open.
+            Kit.Get<TextBox>(form, "txtTo").Text = "0";
+            Kit.Get<Button>(form, "btnRefresh").PerformClick();
+            Assert.Equal(1, grid.RowCount);
         }
     
         [Fact]
@@ -161,6 +164,7 @@ namespace DorteTec.Tests
         public void FileEditorRewritesTheFileAndKeepsABackup()
         {
             Kit.Reset();
+            string words = Kit.LoadWords("cat,ねこ,1");
             string file = Kit.WriteFile(Kit.TempDir(), "list.txt",
                 @"\DEF-V1\word\english\japanese",
                 @"\WRD-V1\word\cat\ねこ",
@@ -178,7 +182,12 @@ namespace DorteTec.Tests
 
             Assert.Equal(@"\WRD-V1\word\dog\イヌ\", File.ReadAllLines(file)[2]);
             Assert.Equal(@"\WRD-V1\word\dog\いぬ", File.ReadAllLines(file + ".old")[2]);
-            Assert.Equal(-1, AppCore.MaxData);
+            Assert.Equal("イヌ", grid.Rows[2].Cells[3].Value);
+            Assert.Equal(0, AppCore.MaxData);
+
+            // The word file keeps its own template, which the opened file also defines.
+            AppCore.savescores(words);
+            Assert.Contains(File.ReadAllLines(words), l => l.StartsWith(@"\DEF-V1\word\"));
         }
 
         [Fact]
