@@ -12,7 +12,8 @@ namespace DorteTec
     /// <summary>
     /// Builds the glyph sheets that Cfunc.ufontblit draws "BMP Raster" text from. Sheet n holds
     /// the codes n*1024 to n*1024+1023 in 32 by 32 cells, code c at column c%32 and row
-    /// (c%1024)/32.
+    /// (c%1024)/32. Cells are 32 pixels a side; the cell 48 sheets that size 24 draws from have
+    /// cells 48 wide and 24 high, each glyph stretched to twice its width.
     /// </summary>
     public class FrmBmpBuilder : Form
     {
@@ -44,20 +45,23 @@ namespace DorteTec
 
         private void BuildSheet(string fontname, int cell, int sheet)
         {
+            int cellh = cell == 48 ? 24 : cell;
             int size = cell * 32;
-            Bitmap b = new Bitmap(size, size, PixelFormat.Format32bppArgb);
+            int height = cellh * 32;
+            Bitmap b = new Bitmap(size, height, PixelFormat.Format32bppArgb);
             Graphics g = Graphics.FromImage(b);
             g.Clear(Color.Black);
             g.TextRenderingHint = TextRenderingHint.SingleBitPerPixelGridFit;
-            Font font = new Font(fontname, cell * 0.7f, GraphicsUnit.Pixel);
+            g.ScaleTransform((float)cell / cellh, 1);
+            Font font = new Font(fontname, cellh * 0.7f, GraphicsUnit.Pixel);
             for (int c = 0; c < 1024; c++)
             {
-                g.DrawString(AppCore.ChrSafe(sheet * 1024 + c), font, Brushes.White, (c % 32) * cell, (c / 32) * cell);
+                g.DrawString(AppCore.ChrSafe(sheet * 1024 + c), font, Brushes.White, (c % 32) * cellh, (c / 32) * cellh);
             }
             g.Dispose();
 
-            int[] pixels = new int[size * size];
-            BitmapData data = b.LockBits(new Rectangle(0, 0, size, size), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+            int[] pixels = new int[size * height];
+            BitmapData data = b.LockBits(new Rectangle(0, 0, size, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
             Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
             b.UnlockBits(data);
 
@@ -74,23 +78,23 @@ namespace DorteTec
             BinaryWriter bw = new BinaryWriter(File.Create(filen));
             bw.Write((byte)'B');
             bw.Write((byte)'M');
-            bw.Write(62 + stride * size);
+            bw.Write(62 + stride * height);
             bw.Write(0);
             bw.Write(62);
             bw.Write(40);
             bw.Write(size);
-            bw.Write(size);
+            bw.Write(height);
             bw.Write((short)1);
             bw.Write((short)1);
             bw.Write(0);
-            bw.Write(stride * size);
+            bw.Write(stride * height);
             bw.Write(2835);
             bw.Write(2835);
             bw.Write(2);
             bw.Write(0);
             bw.Write(0x000000);
             bw.Write(0xFFFFFF);
-            for (int y = size - 1; y >= 0; y--)
+            for (int y = height - 1; y >= 0; y--)
             {
                 for (int x = 0; x < size; x += 8)
                 {

@@ -49,6 +49,8 @@ namespace DorteTec
 
         private void picMap_MouseUp(object sender, MouseEventArgs e)
         {
+            // The picture can be larger than the grid; a click outside it adds nothing.
+            if (e.X >= 16 * cell || e.Y >= 16 * cell) return;
             int code = (int)numPage.Value * 256 + (e.Y / cell) * 16 + e.X / cell;
             txtChars.AppendText(AppCore.ChrSafe(code));
         }

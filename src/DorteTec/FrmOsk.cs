@@ -527,8 +527,10 @@ namespace DorteTec
                 try
                 {
                     // The key name is parsed case-insensitively as a Keys value. If parsing or the
-                    // handler throws, the same text goes to the string event instead.
+                    // handler throws, the same text goes to the string event instead. Key names
+                    // start with a letter; Enum.Parse would take a digit ("8") as a value (Back).
                     string bnKey = (bn1);
+                    if (!char.IsLetter(bnKey, 0)) throw new FormatException(bnKey);
                     KeysConverter kc = new KeysConverter();
                     System.Windows.Forms.Keys kcresult = (Keys)Enum.Parse(typeof(System.Windows.Forms.Keys), bnKey, true);
                     KeyEventArgs kce = new KeyEventArgs(kcresult);

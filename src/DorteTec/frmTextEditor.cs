@@ -857,7 +857,6 @@ namespace DorteTec
             this.pictureBox1.Size = new Size(285, 155);
             this.pictureBox1.TabIndex = 1;
             this.pictureBox1.TabStop = false;
-            this.pictureBox1.PreviewKeyDown += new PreviewKeyDownEventHandler(this.pictureBox1_PreviewKeyDown);
             this.pictureBox1.MouseClick += new MouseEventHandler(this.pictureBox1_MouseClick);
             // 
             // frmTextEditor
@@ -868,6 +867,7 @@ namespace DorteTec
             this.Controls.Add(this.pictureBox1);
             this.Controls.Add(this.menuStrip1);
             this.Icon = ((Icon)(resources.GetObject("$this.Icon")));
+            this.KeyPreview = true;
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "frmTextEditor";
             this.Text = "Text Editor";

@@ -65,6 +65,8 @@ namespace DorteTec.Tests
             Kit.Call(form, "picMap_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 1 * 24 + 3, 4 * 24 + 3, 0));
             Kit.Get<NumericUpDown>(form, "numPage").Value = 0x30;
             Kit.Call(form, "picMap_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 2 * 24 + 3, 4 * 24 + 3, 0));
+            // A click beside the grid adds nothing.
+            Kit.Call(form, "picMap_MouseUp", form, new MouseEventArgs(MouseButtons.Left, 1, 16 * 24 + 3, 4 * 24 + 3, 0));
             Assert.Equal("Aあ", Kit.Get<TextBox>(form, "txtChars").Text);
         }
 
@@ -106,6 +108,30 @@ namespace DorteTec.Tests
             }
             // A missing sheet draws one column in every eight on every row.
             Assert.InRange(lit, 20, 4 * 32 - 1);
+
+            // Size 24 draws from the cell 48 sheet, in cells 48 wide and 24 high, at half width:
+            // each pixel of a lit pair of source columns is drawn.
+            Kit.Get<ComboBox>(Kit.OpenForm<FrmBmpBuilder>(), "cboCell").Text = "48";
+            Kit.Get<Button>(Kit.OpenForm<FrmBmpBuilder>(), "btnBuild").PerformClick();
+            bmp = File.ReadAllBytes(AppCore.respath + "/fnt/font48x/48-0000.bmp");
+            Assert.Equal(62 + 192 * 768, bmp.Length);
+            drawn = new Bitmap(64, 64);
+            Cfunc.QuickBlit("A", 0, 0, 24, Color.White, Color.Gray, drawn, 2, false);
+            int columns = 0;
+            for (int x = 0; x < 24; x++)
+            {
+                bool any = false;
+                for (int y = 0; y < 24; y++)
+                {
+                    int px = 48 + 2 * x, py = 48 + y;
+                    if ((bmp[62 + (767 - py) * 192 + px / 8] & (0xC0 >> (px % 8))) != 0)
+                        Assert.NotEqual(0, drawn.GetPixel(x, y).ToArgb());
+                    any |= drawn.GetPixel(x, y).ToArgb() != 0;
+                }
+                if (any) columns++;
+            }
+            // An "A" stretched to twice its width still spans many columns at half width.
+            Assert.InRange(columns, 8, 24);
         }
 
         [Fact]

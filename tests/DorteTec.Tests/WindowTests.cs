@@ -76,6 +76,16 @@ namespace DorteTec.Tests
 
             Kit.Call(form, "frmTextEditor_KeyDown", form, new KeyEventArgs(Keys.Back));
             Assert.Equal(new[] { "hi", "a" }, Kit.Get<string[]>(form, "linearray"));
+
+            // A key pressed while the picture has the focus reaches the editor, and a digit on
+            // the editor's keyboard, whose top row is the digits, types that digit.
+            var box = Kit.Get<PictureBox>(form, "pictureBox1");
+            Kit.Call(box, "ProcessKeyMessage", Message.Create(box.Handle, 0x100, (IntPtr)Keys.C, IntPtr.Zero));
+            Kit.Call(form, "oSKToolStripMenuItem_Click", form, EventArgs.Empty);
+            var osk = Kit.OpenForm<FrmOsk>();
+            int size = Kit.Get<int>(osk, "xscale");
+            Kit.Call(osk, "pictureBox1_MouseUp", osk, new MouseEventArgs(MouseButtons.Left, 1, 7 * size + 3, 3, 0));
+            Assert.Equal(new[] { "hi", "c8a" }, Kit.Get<string[]>(form, "linearray"));
             // Larger text drawn from the glyph sheets.
             Kit.Call(form, "toolStripMenuItem4_Click", form, System.EventArgs.Empty);
             Kit.Call(form, "bMPRasterToolStripMenuItem_Click", form, System.EventArgs.Empty);
