@@ -555,6 +555,9 @@ internal static class AppCore
 		while (ct > 0 && safety < 100) {
 			int ansrn = (int)(VisualBasicCompat.Rnd() * (MaxData + 1));
 			safety++;
+			if (allowedword(ansrn) == false) {
+				continue;
+			}
 			
 			string scorevars = GetScoreVars(WordArray[ansrn]);
 			string splitter = GetSplitter(WordArray[ansrn]);
@@ -794,6 +797,9 @@ internal static class AppCore
 				loadFile(FilePaths.PathFix(GetVar(Lin, "filename")), true, true);
 				return 0;
 			case "ELS-V1":
+				if (ramonly == false) {
+					AddFilePoint(Lin);
+				}
 				while (id != "EIF-V1") {
 					if (sr.Peek() < 0) {
 						break;
@@ -807,6 +813,9 @@ internal static class AppCore
 				}
 				return 0;
 			case "CMD-V1":
+				if (ramonly == false) {
+					AddFilePoint(Lin);
+				}
 				clsTextCommand.DoTextCommand(null, GetVar(Lin, "command"));
 				return 0;
 			case "IIF-V1":

@@ -185,9 +185,8 @@ namespace DorteTec
 			}
 
 			DirectoryInfo diwordfile = new DirectoryInfo(new FileInfo(AppCore.WordFile).Directory.ToString());
-			// Compared for equality, so this only matches a folder whose attributes are ReadOnly
-			// and nothing else.
-			if (diwordfile.Attributes == FileAttributes.ReadOnly)
+			// A folder's attributes always hold Directory too, so only the ReadOnly flag is tested.
+			if ((diwordfile.Attributes & FileAttributes.ReadOnly) != 0)
 			{
 				VisualBasicCompat.MsgBox(AppCore.WordFile + ThemeUtil.GetTrans("folderisreadonly", " is in a read only folder, Must be writable", false));
 				return;
@@ -198,7 +197,7 @@ namespace DorteTec
 			if (AppCore.MaxData == -1)
 				AppCore.AddFilePoint("WRD");
 
-			string bkfolder = new FileInfo(AppCore.WordFile).Directory.ToString() + "\\bak";
+			string bkfolder = new FileInfo(AppCore.WordFile).Directory.ToString() + "\\Bak";
 			if (Directory.Exists(bkfolder))
 			{
 				DateTime dt = DateTime.Now;

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using Xunit;
 
@@ -75,13 +76,22 @@ namespace DorteTec.Tests
                 @"\IIF-V1\iif\inidefined\Missing",
                 @"\INI-V1\ini\Third\then",
                 @"\EIF-V1\iif",
-                @"\INI-V1\ini\After\yes");
+                @"\INI-V1\ini\After\yes",
+                @"\DEF-V1\cmd\command",
+                @"\CMD-V1\cmd\speechnone");
             AppCore.loadFile(file, false, false);
 
             Assert.Equal("then", AppCore.GetIniVal("First", ""));
             Assert.Equal("else", AppCore.GetIniVal("Second", ""));
             Assert.Equal("none", AppCore.GetIniVal("Third", "none"));
             Assert.Equal("yes", AppCore.GetIniVal("After", ""));
+            Assert.Equal(0, AppCore.speech);
+
+            // Saving keeps both ELS lines and the CMD line.
+            AppCore.savescores(file);
+            string[] saved = File.ReadAllLines(file);
+            Assert.Equal(2, saved.Count(l => l == @"\ELS-V1\iif"));
+            Assert.Contains(@"\CMD-V1\cmd\speechnone", saved);
         }
 
         [Fact]
@@ -140,8 +150,10 @@ namespace DorteTec.Tests
             Kit.Reset();
             string file = Kit.WriteFile(Kit.TempDir(), "words.dat",
                 @"\DEF-V1\word\english\category\score",
+                @"\DEF-V1\qzl\Sequence\ScoreVar",
+                @"\QZL-V1\qzl\/english/category\score",
                 @"\WRD-V1\word\cat\animal\0",
-                @"\WRD-V1\word\xxx\Adult\0",
+                @"\WRD-V1\word\xxx\Adult\",
                 @"\WRD-V1\word\dog\animal\0");
             AppCore.loadFile(file, false, false);
             AppCore.safety = 1;
@@ -152,6 +164,15 @@ namespace DorteTec.Tests
                 Assert.NotEqual(1, AppCore.randans(false));
             }
             Assert.Equal(0, AppCore.GetScore(1));
+
+            // The only pending word is adult, so none is awakened; a box that shows anyway is
+            // closed, as a user would close it.
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray()) f.Close(); };
+            timer.Start();
+            Assert.True(AppCore.AwakenWord(1));
+            timer.Dispose();
+            Assert.Equal("", AppCore.GetWordVar(1, "score"));
         }
     }
 }
