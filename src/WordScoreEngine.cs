@@ -1308,7 +1308,7 @@ internal static class AppCore
 			}
 		}
 		
-		if (MaxData > 0) {
+		if (ct > 0) {
 			retstr = retstr + "  -  Average Score " + Convert.ToString(avgscore / ct) + Environment.NewLine;
 		}
 		for (int i = sti; i <= eni; i++) {

@@ -603,9 +603,8 @@ namespace DorteTec
                     }
                 }
 
-                // Rnd() * n is rounded by CInt, not truncated, so the index can reach n. Entries
-                // past the collected ones are null.
-                int rndrows = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * randompuzzlelayout_num);
+                // Rnd() * n truncates to 0..n-1, one of the collected layouts.
+                int rndrows = (int)(VisualBasicCompat.Rnd() * randompuzzlelayout_num);
                 puzzletype = AppCore.GetVar(randompuzzlelayouts[rndrows], "type");
                 debugq = puzzletype;
                 switch (puzzletype.Trim().ToLower())
@@ -665,12 +664,13 @@ namespace DorteTec
                     case "onechar":
                         // In onechar, the same position in every tile's copy of the answer is
                         // replaced by one random character from that tile's own text. The rest of
-                        // the answer is kept, so tiles differ by that one character.
-                        int replachar = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * quizanswer[quizpos].Length);
+                        // the answer is kept, so tiles differ by that one character. Both picks
+                        // truncate, so they stay inside their strings.
+                        int replachar = (int)(VisualBasicCompat.Rnd() * quizanswer[quizpos].Length);
                         for (loop = 0; loop <= questionbuttons - 1; loop++)
                         {
                             string tmp = butt[loop + 1].Text;
-                            int takeaway = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * tmp.Length);
+                            int takeaway = (int)(VisualBasicCompat.Rnd() * tmp.Length);
                             tmp = VisualBasicCompat.SafeSub(quizanswer[quizpos], 0, replachar) + VisualBasicCompat.SafeSub(tmp, takeaway, 1);
                             if (quizanswer[quizpos].Length - (replachar + 1) > 0)
                             {

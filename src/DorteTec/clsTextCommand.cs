@@ -96,16 +96,20 @@ namespace DorteTec
                         break;
                     case 7: // speechnone
                         // Every speech mode also clears mute, so picking a mode always turns
-                        // speech back on.
+                        // speech back on. The mode is stored in the "speech" setting, which
+                        // reloadglobals reads.
                         AppCore.speech = 0;
+                        AppCore.SetIniVal("speech", "0");
                         AppCore.mute = 0;
                         break;
                     case 8: // speechquiz
                         AppCore.speech = 2;
+                        AppCore.SetIniVal("speech", "2");
                         AppCore.mute = 0;
                         break;
                     case 9: // speechall
                         AppCore.speech = 3;
+                        AppCore.SetIniVal("speech", "3");
                         AppCore.mute = 0;
                         break;
                     case 10: // mouseflash
@@ -142,8 +146,8 @@ namespace DorteTec
                         do
                         {
                             // Rnd() is below 1, so with MaxData 9 the scaled value runs from 0 up
-                            // to just under 9 before CInt rounds it to 0..9.
-                            var w = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * AppCore.MaxData);
+                            // to just under 10 and truncates to 0..9; an empty list gives 0.
+                            var w = (int)(VisualBasicCompat.Rnd() * (AppCore.MaxData + 1));
                             var temp = AppCore.WordArray[w];
                             AppCore.WordArray[w] = AppCore.WordArray[i];
                             AppCore.WordArray[i] = temp;

@@ -160,6 +160,12 @@ namespace DorteTec.Tests
             Assert.Contains("ZeroWords:1", report);
             Assert.Contains("Learned words:1", report);
             Assert.Contains("Pending words:1", report);
+
+            // With no scored word yet there is no average to show.
+            Kit.Reset();
+            Kit.LoadWords("cat,ねこ,", "dog,いぬ,");
+            clsTextCommand.DoTextCommand(null, "showscoresform");
+            Assert.DoesNotContain("Average", Kit.Find<TextBox>(Kit.OpenForm<frmInstantForm>(), "txtScores").Text);
         }
     
         [Fact]

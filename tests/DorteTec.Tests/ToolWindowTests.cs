@@ -145,6 +145,9 @@ namespace DorteTec.Tests
             Assert.Equal(0, AppCore.speech);
             clsTextCommand.DoTextCommand(null, "speechall");
             Assert.Equal(3, AppCore.speech);
+            // The mode is kept in the settings that every start reloads.
+            clsTextCommand.DoTextCommand(null, "reloadglobals");
+            Assert.Equal(3, AppCore.speech);
             // On Linux mute only says that speech is off.
             clsTextCommand.DoTextCommand(null, "mute");
             Assert.Equal(0, AppCore.mute);

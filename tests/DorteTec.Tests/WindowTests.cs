@@ -146,6 +146,23 @@ namespace DorteTec.Tests
             AnswerRight(quiz);
             Assert.Equal(before - 7, AppCore.GetWordVarI(word, "score"));
             Assert.True(quiz.IsDisposed || !quiz.Visible);
+
+            // With onechar the only puzzle layout, every question is a spelling puzzle: each tile
+            // is the answer with one letter changed.
+            Kit.Reset();
+            Kit.LoadWords("cat,abcdef,0", "dog,ghijkl,0", "fish,mnopqr,0", "bird,stuvwx,0");
+            AppCore.PuzzleLayout[0] = @"\PUZ-V1\puz\onechar";
+            for (int seed = 0; seed < 10; seed++)
+            {
+                Microsoft.VisualBasic.VBMath.Rnd(-1);
+                Microsoft.VisualBasic.VBMath.Randomize(seed);
+                quiz = new FrmQuestion(1, -1);
+                quiz.Show();
+                string answer = Kit.Get<string[]>(quiz, "quizanswer")[Kit.Get<int>(quiz, "quizpos")];
+                foreach (Control tile in Kit.Get<Control[]>(quiz, "butt").Skip(1).Take(Kit.Get<int>(quiz, "questionbuttons")))
+                    Assert.InRange(tile.Text.Zip(answer, (a, b) => a != b).Count(d => d) + Math.Abs(tile.Text.Length - answer.Length), 0, 1);
+                quiz.Dispose();
+            }
         }
 
         [Fact]

@@ -142,6 +142,12 @@ namespace DorteTec.Tests
             Kit.LoadWords("only,,");
             clsTextCommand.DoTextCommand(null, "randsort");
             Assert.Equal(",WRD-V1,word,only,,", AppCore.WordArray[0]);
+
+            // An empty list is left empty.
+            Kit.Reset();
+            for (int n = 0; n < 10; n++)
+                clsTextCommand.DoTextCommand(null, "randsort");
+            Assert.Null(AppCore.WordArray[0]);
         }
 
         [Fact]
