@@ -184,7 +184,9 @@ namespace DorteTec
 			
 			
 		
-            
+            g.Dispose();
+            font.Dispose();
+            br.Dispose();
 			return ret;
 		}
         public static int QuickBlit(string unicode, int xpos, int ypos, int fsz, Color color, Color color2, Bitmap mybmp)
@@ -253,7 +255,7 @@ namespace DorteTec
             }
             do
             {
-                // Past the end of the string the code is 0, which ends the loop; the 9999999 count
+                // The loop ends after the last character, whatever its code; the 9999999 count
                 // is only an upper bound.
                 if (uptr < unicode.Length)
                 {
@@ -273,7 +275,9 @@ namespace DorteTec
 
                 inp = AppCore.respath + fname + "-" + VisualBasicCompat.Right("0000" + u8b1.ToString(), 4) + ".bmp";
                 
-                if (vqty > 0)
+                // Cell 0 of a later sheet (code 1024, the ideographic space 12288 and so on) is a
+                // character too; only code 0 draws nothing.
+                if (vqty > 0 || u8b1 > 0)
                 {
                     // Characters that start past the right edge are neither drawn nor advanced
                     // over.
@@ -298,7 +302,7 @@ namespace DorteTec
                 }
                
                 uptr++;
-            } while (!((vqty == 0) || (uptr >= 9999999)));
+            } while (!((uptr >= unicode.Length) || (uptr >= 9999999)));
 
 
             return xoff;
@@ -417,7 +421,7 @@ namespace DorteTec
                                     {
                                         mxs = (((7 - i) + x) * sclx + sclx);
                                     }
-                                    for (move1 = 0; move1 <= sclx; move1++)
+                                    for (move1 = 0; move1 < sclx; move1++)
                                     {
                                         for (move2 = 0; move2 < scly; move2++)
                                         {
@@ -428,8 +432,8 @@ namespace DorteTec
                                 bitsonthisrow = 0;
                             }
                         }
-                        else if (i % (-sclx) == 1)
-                        {   //Actual size or reduced
+                        else if (i % (-sclx) == -sclx - 1)
+                        {   //Actual size or reduced, drawn at the last bit of each group of -sclx
                             if (bitsonthisrow > 0)
                             {
                                 if ((x + (7 - i)) / (-sclx) > mxs)

@@ -56,8 +56,10 @@ namespace DorteTec
             topx = 0;
             topy = 0;
 
-            // Reset before reading so the reads after the loop don't pick up values left by a
-            // previously loaded layout.
+            // Reset before reading so the reads don't pick up values left by a previously loaded
+            // layout. The sizes go back to their defaults, since an empty size would read as 0.
+            AppCore.SetIniVal(OskIniHeader + "SizeX", "64", true);
+            AppCore.SetIniVal(OskIniHeader + "SizeY", "128", true);
             AppCore.SetIniVal(OskIniHeader + "LockedX", "", true);
             AppCore.SetIniVal(OskIniHeader + "LockedY", "", true);
             AppCore.SetIniVal(OskIniHeader + "DoubleLock", "", true);
@@ -325,7 +327,10 @@ namespace DorteTec
 
 
             DrawText(b);
+            g1.Dispose();
+            Image old = pictureBox1.Image;
             pictureBox1.Image = b;
+            if (old != null) old.Dispose();
         }
 
         int Xpxl(int i)

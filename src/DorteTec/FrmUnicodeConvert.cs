@@ -37,10 +37,11 @@ namespace DorteTec
         private void textBox1_TextChanged(object sender, EventArgs e)
         {
 
-            // Empty input returns before touching textBox2, so clearing textBox1 leaves the last
-            // table showing.
+            // Empty input clears the table and returns, so clearing textBox1 leaves nothing
+            // showing.
             if (textBox1.Text.Length == 0)
             {
+                textBox2.Text = "";
                 return;
             }
 

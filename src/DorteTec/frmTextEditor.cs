@@ -66,7 +66,10 @@ namespace DorteTec
                 RedrawLine(b, g, a, false);
             }
 
+            g.Dispose();
+            Image old = pictureBox1.Image;
             pictureBox1.Image = b;
+            if (old != null) old.Dispose();
 
         }
 
@@ -84,7 +87,10 @@ namespace DorteTec
             }
 
 
+            g.Dispose();
+            Image old = pictureBox1.Image;
             pictureBox1.Image = b;
+            old.Dispose();
 
 
 
@@ -318,6 +324,7 @@ namespace DorteTec
                     break;
                 case Keys.Return:
                     insertline(0, cursory);
+                    checkscroll();
                     RedrawText();
                     break;
 
@@ -377,7 +384,14 @@ namespace DorteTec
             linearray[cursory] = CursorLeft() + newchar + CursorRight();
 
             cursorx++;
-            RedrawLine(cursory, cursory);
+            if (checkscroll())
+            {
+                RedrawText();
+            }
+            else
+            {
+                RedrawLine(cursory, cursory);
+            }
         
         
         }
@@ -527,10 +541,12 @@ namespace DorteTec
                 sw = new StreamWriter(ofd.FileName, false);
             }
             VisualBasicCompat.MsgBox(ofd.FileName);
-            // WriteLine adds the writer's newline after every line, including the last.
+            // The writer's newline goes between lines, so a loaded file saves with the lines it
+            // had.
             for (int a = 0; a <= linearray.GetUpperBound(0); a++)
             {
-                sw.WriteLine(linearray[a]);
+                if (a > 0) sw.WriteLine();
+                sw.Write(linearray[a]);
             }
             sw.Close();
         }

@@ -108,6 +108,18 @@ namespace DorteTec.Tests
             }
             // A missing sheet draws one column in every eight on every row.
             Assert.InRange(lit, 20, 4 * 32 - 1);
+            // Size 8 draws the same cell at a quarter: every lit source pixel lands in its cell of
+            // four by four.
+            drawn = new Bitmap(64, 64);
+            Cfunc.QuickBlit("A", 0, 0, 8, Color.White, Color.Gray, drawn, 2, false);
+            for (int y = 0; y < 32; y++)
+                for (int x = 0; x < 32; x++)
+                    if ((bmp[62 + (1023 - 64 - y) * 128 + (32 + x) / 8] & (0x80 >> (x % 8))) != 0)
+                        Assert.NotEqual(0, drawn.GetPixel(x / 4, y / 4).ToArgb());
+            // A character whose code is a multiple of 1024 (the ideographic space) is drawn, and
+            // so is the rest of the string.
+            Assert.True(Cfunc.QuickBlit("A\u3000A", 0, 0, 32, Color.White, Color.Gray, drawn, 2, false)
+                > Cfunc.QuickBlit("AA", 0, 0, 32, Color.White, Color.Gray, drawn, 2, false));
 
             // Size 24 draws from the cell 48 sheet, in cells 48 wide and 24 high, at half width:
             // each pixel of a lit pair of source columns is drawn.

@@ -97,6 +97,15 @@ namespace DorteTec.Tests
             Kit.Find<ComboBox>(format, "ini_SelectedFileFormat").Text = "utf-16";
             Kit.Find<Button>(format, "btnOk").PerformClick();
             Assert.Equal("utf-16", AppCore.GetIniVal("SelectedFileFormat", ""));
+
+            // Typing past the right edge, and new lines past the bottom, scroll the view to the
+            // cursor.
+            for (int n = 0; n < 40; n++)
+                Kit.Call(form, "frmTextEditor_KeyDown", form, new KeyEventArgs(Keys.X));
+            Assert.InRange(Kit.Get<int>(form, "cursorx") - Kit.Get<int>(form, "xorigin"), 0, Kit.Get<int>(form, "xwidth"));
+            for (int n = 0; n < 10; n++)
+                Kit.Call(form, "frmTextEditor_KeyDown", form, new KeyEventArgs(Keys.Return));
+            Assert.InRange(Kit.Get<int>(form, "cursory") - Kit.Get<int>(form, "yorigin"), 0, Kit.Get<int>(form, "yheight"));
         }
     
         [Fact]
@@ -266,6 +275,19 @@ namespace DorteTec.Tests
             Assert.Equal("q !", osk.mytext);
             tap(bar - 3, -1);
             Assert.Equal("", osk.mytext);
+
+            // A layout that sets a small grid, then one that sets none, which gets the default
+            // size again.
+            AppCore.respath = Kit.TempDir();
+            Directory.CreateDirectory(AppCore.respath + "/osk");
+            File.Copy(Kit.BaseDir + "/res/osk/Default.osk", AppCore.respath + "/osk/Default.osk");
+            Kit.WriteFile(AppCore.respath + "/osk", "Small.osk", @"\DEF-V1\ini\IniVar\IniVal", @"\DEF-V1\osk\Keys\settings",
+                @"\INI-V1\ini\OskConfig_SizeX\4", @"\INI-V1\ini\OskConfig_SizeY\4", @"\OSK-V1\osk\|a|b");
+            osk = new FrmOsk();
+            Kit.Get<ComboBox>(osk, "cboOsk").Text = "Small";
+            Assert.Equal(4, Kit.Get<string[,]>(osk, "ButArray").GetLength(0));
+            Kit.Get<ComboBox>(osk, "cboOsk").Text = "Default";
+            Assert.Equal(64, Kit.Get<string[,]>(osk, "ButArray").GetLength(0));
         }
     }
 }
