@@ -581,7 +581,7 @@ internal static class AppCore
 							string thevar = GetWordVar(ansrn, mItem);
 							if (VisualBasicCompat.Left(thevar.Trim(), 1) == "|") {
 								
-								thevar = VisualBasicCompat.Right(thevar, thevar.Trim().Length - 1); //Get rid of the | because it is the native language
+								thevar = VisualBasicCompat.Right(thevar.Trim(), thevar.Trim().Length - 1); //Get rid of the | because it is the native language
 							}
 							if (thevar.Length > 0) {
 								mymsg += mItem.PadRight(8) + thevar + Environment.NewLine;
@@ -1072,7 +1072,7 @@ internal static class AppCore
 				}
 			}
 			if (valid) {
-				for (int j = 1; j < StringSplitter.CountItems(sequence, mSplitter); j++) {
+				for (int j = 1; j <= StringSplitter.CountItems(sequence, mSplitter); j++) {
 					string item = StringSplitter.GetItem(sequence, mSplitter, j);
 					if (GetWordVar(ans, item).Length == 0) {
 						valid = false;
@@ -1138,7 +1138,8 @@ internal static class AppCore
 		string returnlin = "";
 		for (int i = 0; i < lin.Length; i++) {
 			string thechar = VisualBasicCompat.SafeSub(lin, i, 1);
-			if (CharType(thechar) == "jpn-k") {
+			// The prolonged sound mark and the middle dot have no hiragana; they stay.
+			if (CharType(thechar) == "jpn-k" && thechar != "ー" && thechar != "・") {
 				returnlin += VisualBasicCompat.ChrW(VisualBasicCompat.AscW(thechar) - 96);
 			} else {
 				returnlin += thechar;

@@ -43,7 +43,7 @@ namespace DorteTec
 
         /// <summary>
         /// Index into quizanswer of the step being asked. -1 means no word is loaded yet. NextWord
-        /// treats 10 as past the end.
+        /// treats 9 as the last step.
         /// </summary>
         private int quizpos = -1;
 
@@ -116,9 +116,9 @@ namespace DorteTec
 
             do
             {
-                // The empty check reads quizanswer[quizpos + 1] before the quizpos tests. Because
-                // | evaluates every operand, it runs even when quizpos is 10 or -1.
-                if (quizanswer[quizpos + 1] == "" | quizpos == -1 | quizpos == 10)
+                // The quizpos tests come first, and || stops there, so quizanswer[quizpos + 1] is
+                // read only while it exists: quizpos 9 is the last step.
+                if (quizpos == -1 || quizpos == 9 || quizanswer[quizpos + 1] == "")
                 {
                     NewWord();
                     didit = true;
@@ -720,7 +720,7 @@ namespace DorteTec
 
                                     string repsource = quizanswer[quizpos];
 
-                                    int randitem = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * (BadCharItems)) + 2;
+                                    int randitem = (int)(VisualBasicCompat.Rnd() * (BadCharItems)) + 2;
                                     string repdest = StringSplitter.GetItem(toreplace, subspl, randitem);
 
                                     tmp2 = repsource.Replace(RealBadChar, repdest);
@@ -1011,6 +1011,8 @@ namespace DorteTec
             LblTimer.Text = TimeRemaining.ToString();
 
             this.Refresh();
+            // One resume for the suspend in UI_Clear, one for this method's own.
+            this.ResumeLayout(false);
             this.ResumeLayout();
         }
 
@@ -1070,7 +1072,7 @@ namespace DorteTec
                     {
                         //if symb or char matching then treat as such
 
-                        if (findword.Contains(AppCore.GetVar(inl, searchlang)))
+                        if (AppCore.GetVar(inl, searchlang) != "" && findword.Contains(AppCore.GetVar(inl, searchlang)))
                         {
                             good = true;
                         }

@@ -24,6 +24,10 @@ namespace DorteTec.Tests
             Kit.Get<TextBox>(form, "txtSource").Text = "wait...";
             Kit.Get<Button>(form, "btnConvert").PerformClick();
             Assert.Equal("WAIT…", Kit.Get<TextBox>(form, "txtResult").Text);
+
+            // Katakana to hiragana keeps the prolonged sound mark and the middle dot.
+            string kana = Kit.WriteFile(Kit.TempDir(), "Kana.tt", @"\DEF-V1\cnv2\trick\var1\var2\var3", @"\CNV-V2\cnv2\kanatohira");
+            Assert.Equal("こーひー・かっぷ", clsTextTricks.ConvertWithScript("コーヒー・カップ", kana));
         }
 
         [Fact]

@@ -172,6 +172,21 @@ namespace DorteTec.Tests
                     Assert.InRange(tile.Text.Zip(answer, (a, b) => a != b).Count(d => d) + Math.Abs(tile.Text.Length - answer.Length), 0, 1);
                 quiz.Dispose();
             }
+
+            // A word that fills all ten template steps is asked up to its last step, and the next
+            // word follows.
+            Kit.Reset();
+            string[] steps = Enumerable.Range(0, 10).Select(n => "s" + n).ToArray();
+            AppCore.loadFile(Kit.WriteFile(Kit.TempDir(), "words.dat", new[] {
+                @"\DEF-V1\word\" + string.Join(@"\", steps) + @"\score",
+                @"\DEF-V1\qzl\Sequence\ScoreVar",
+                @"\QZL-V1\qzl\/" + string.Join("/", steps) + @"\score" }.Concat(Enumerable.Range(0, 5).Select(w =>
+                @"\WRD-V1\word\" + string.Join(@"\", steps.Select(s => s + "w" + w)) + @"\0")).ToArray()), false, false);
+            quiz = new FrmQuestion(10, -1);
+            quiz.Show();
+            for (int n = 0; n < 9; n++)
+                AnswerRight(quiz);
+            Assert.Equal(1, Kit.Get<int>(quiz, "quizpos"));
         }
 
         [Fact]

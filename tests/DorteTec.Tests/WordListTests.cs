@@ -101,9 +101,11 @@ namespace DorteTec.Tests
             string file = Kit.WriteFile(Kit.TempDir(), "words.dat",
                 @"\DEF-V1\word\english\japanese\kanji\score",
                 @"\DEF-V1\qzl\Sequence\ScoreVar",
-                // Layout 0 asks for kanji, which no word has; layout 1 is the only valid one.
+                // Layouts 0 and 2 ask for kanji, first and last, which no word has; layout 1 is
+                // the only valid one.
                 @"\QZL-V1\qzl\/kanji/english\score",
                 @"\QZL-V1\qzl\/english/japanese\score",
+                @"\QZL-V1\qzl\/english/kanji\score",
                 @"\WRD-V1\word\cat\ねこ\\0",
                 @"\WRD-V1\word\dog\いぬ\\0");
             AppCore.loadFile(file, false, false);
