@@ -134,7 +134,10 @@ namespace DorteTec
                         timezonesTitle[i] = "";
                     }
                 }
+                graphics.Dispose();
+                Image old = pictureBox1.Image;
                 pictureBox1.Image = bitmap;
+                if (old != null) old.Dispose();
                 // The row count may have changed, so the picture height is recomputed.
                 FrmClock_Resize(null, null);
             }
@@ -260,9 +263,10 @@ namespace DorteTec
                 num2 %= 64;
                 // The buttons are drawn at row offset 1 and are 24 px tall, so testing against
                 // offset 0 with the inclusive 0..24 range covers them.
-                if (inrange(buttonsx, 0, num, num2))
+                if (inrange(buttonsx, 0, num, num2) && num3 <= tzonecount)
                 {
-                    // Removes the row by shifting every later entry down one slot.
+                    // Removes the row by shifting every later entry down one slot. The blank row
+                    // of an empty list has nothing to remove.
                     for (int i = num3; i < tzonecount; i++)
                     {
                         timezones[i] = timezones[i + 1];

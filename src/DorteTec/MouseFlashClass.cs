@@ -279,11 +279,13 @@ namespace DorteTec
 			PictureBox1.Visible = true;
 
 			try {
-				 Opacity = VisualBasicCompat.CDbl(AppCore.GetIniVal("Opacity", "1"));
+				 Opacity = AppCore.rangelimitS(AppCore.GetIniVal("Opacity", "1"), 0.25, 1, 0);
 			} catch (Exception ex) {
 				ThemeUtil.ErrCatch(ex);
 			}
 
+			gp.Dispose();
+			flashfont.Dispose();
 			this.ResumeLayout();
 		}
 
@@ -296,8 +298,8 @@ namespace DorteTec
 			Opacity = AppCore.rangelimitS(AppCore.GetIniVal("Opacity", "1"), 0.25, 1, 0);
 			TmrNewWord.Interval = AppCore.rangelimitI(AppCore.GetIniVal("Update", "2000"), 500, 5000, 0);
 			// Only the first character of the Position setting is read, and the value is held to 1
-			// to 6.
-			position = AppCore.rangelimitI(AppCore.GetIniVal("Position", "1"). Substring(0, 1), 1, 6, 1);
+			// to 5, the positions that TmrCursorMove_Tick and textrefresh handle.
+			position = AppCore.rangelimitI(AppCore.GetIniVal("Position", "1"). Substring(0, 1), 1, 5, 1);
 
 			textrefresh();
 		}
@@ -366,6 +368,9 @@ namespace DorteTec
 			PictureBox1.Visible = true;
 			PictureBox1.BringToFront();
 			Refresh();
+			gp.Dispose();
+			senjifont1.Dispose();
+			senjifont2.Dispose();
 			this.ResumeLayout();
 		}
 
@@ -435,6 +440,7 @@ namespace DorteTec
 			// Clearing to transparent after black leaves alpha 0 inside the clip, and shadeborder
 			// treats only alpha-0 pixels as background it may paint over.
 			gp.Clear(Color.Transparent);
+			gp.Dispose();
 		}
 	}
 }

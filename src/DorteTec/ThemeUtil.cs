@@ -70,9 +70,9 @@ namespace DorteTec
             }
             else if (i == -1)
             {
-                // With no sequence active, the foreground index is picked at random. Any index
-                // that no theme below handles falls through to white at the end.
-                i = VisualBasicCompat.CInt(VisualBasicCompat.Rnd() * 6.0) + 1;
+                // With no sequence active, the foreground index is picked at random from 1 to 6.
+                // Any index that no theme below handles falls through to white at the end.
+                i = (int)(VisualBasicCompat.Rnd() * 6.0) + 1;
             }
 
             // Index 0 is the form or control background and -2 is the drop-down menu background.
@@ -324,15 +324,16 @@ namespace DorteTec
                 // the system colours.
                 if (AppCore.UiTheme != "" && AppCore.UiTheme != "default" && mainpnl != null)
                 {
-                    foreach (ToolStripMenuItem subitem in mainpnl.Items)
+                    // Separators are themed too; only menu items have drop-downs.
+                    foreach (ToolStripItem subitem in mainpnl.Items)
                     {
                         subitem.ForeColor = ColorNum(-1);
                         subitem.BackColor = ColorNum(0);
-                        if (subitem.HasDropDownItems)
+                        if (subitem is ToolStripMenuItem && ((ToolStripMenuItem)subitem).HasDropDownItems)
                         {
                             // Recurses through the ToolStripMenuItem overload so that nested
                             // submenus get the drop-down colours.
-                            ThemeMenu(subitem);
+                            ThemeMenu((ToolStripMenuItem)subitem);
                         }
                     }
                 }
@@ -365,14 +366,14 @@ namespace DorteTec
         
         public static void ThemeMenu(ToolStripMenuItem mainpnl)
         {
-            foreach (ToolStripMenuItem subitem in mainpnl.DropDownItems)
+            foreach (ToolStripItem subitem in mainpnl.DropDownItems)
             {
                 subitem.ForeColor = ColorNum(-1);
                 // Drop-down items use the -2 background, while top-level items use 0.
                 subitem.BackColor = ColorNum(-2);
-                if (subitem.HasDropDownItems)
+                if (subitem is ToolStripMenuItem && ((ToolStripMenuItem)subitem).HasDropDownItems)
                 {
-                    ThemeMenu(subitem);
+                    ThemeMenu((ToolStripMenuItem)subitem);
                 }
             }
         }
@@ -580,7 +581,7 @@ namespace DorteTec
 
             foreach (Control subitem in ctr.Controls)
             {
-                ctr.Font = new Font(AppCore.DefaultFont, ctr.Font.Size, ctr.Font.Style, ctr.Font.Unit);
+                subitem.Font = new Font(AppCore.DefaultFont, subitem.Font.Size, subitem.Font.Style, subitem.Font.Unit);
                 if (!subitem.Name.ToLower().Equals("hr"))
                 {
                     subitem.ForeColor = ColorNum(-1);
@@ -772,7 +773,7 @@ namespace DorteTec
                         // caption to the pack in UTF-16, using the default text as its string.
                         if (VisualBasicCompat.CInt(AppCore.GetIniVal("DeveloperAddMluiUnk", "0")) > 0)
                         {
-                            StreamWriter tf2 = new StreamWriter(AppCore.respath + "\\mlui\\" + langpack, true, Encoding.GetEncoding("utf-16"));
+                            StreamWriter tf2 = new StreamWriter(FilePaths.PathFix(AppCore.respath + "\\mlui\\" + langpack), true, Encoding.GetEncoding("utf-16"));
                             string s = "\\MLI-V1\\" + mlipack + "\\";
                             s = AppCore.SetVar(s, "text", defaulttext);
                             s = AppCore.SetVar(s, "name", name);

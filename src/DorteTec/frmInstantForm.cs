@@ -141,7 +141,7 @@ namespace DorteTec
 
 		/// <summary>
 		/// Walks the control tree recursively; any control named "ini_Key" stores its value under
-		/// "Key". Close runs after each nested call as well as at the top.
+		/// "Key". Close runs once, at the top, after the whole tree is saved.
 		/// </summary>
 		public void SaveAndClose(Control mainpnl, bool ramonly)
 		{
@@ -153,7 +153,8 @@ namespace DorteTec
 				if (ncnt.HasChildren)
 					SaveAndClose(ncnt, ramonly);
 			}
-			Close();
+			if (mainpnl == ifrm.RootControl)
+				Close();
 		}
 	}
 }

@@ -147,6 +147,18 @@ namespace DorteTec.Tests
             AppCore.loadFile(words, false, false);
             Assert.Equal("shadow", AppCore.GetIniVal("UiTheme", ""));
             Assert.Equal("6", AppCore.GetIniVal("quizlength", ""));
+
+            // A settings window with a group before its other settings stores them all.
+            form = new frmInstantForm(Kit.WriteFile(Kit.TempDir(), "grouped.frm", Template,
+                @"\FRM-V1\frm\form\\Grouped\0\0\300\200",
+                @"\FRM-V1\frm\group\grpOne\One\8\8\280\60",
+                @"\FRM-V1\frm\textbox\ini_Inner\a\8\20\100\22\\grpOne",
+                @"\FRM-V1\frm\textbox\ini_Outer\b\8\100\100\22",
+                @"\FRM-V1\frm\button\btnSave\Save\198\140\88\28\formsaveiniandclose"));
+            form.Show();
+            Kit.Find<Button>(form, "btnSave").PerformClick();
+            Assert.Equal("a", AppCore.GetIniVal("Inner", ""));
+            Assert.Equal("b", AppCore.GetIniVal("Outer", ""));
         }
 
         [Fact]

@@ -62,6 +62,19 @@ namespace DorteTec.Tests
             form.Close();
             Assert.Equal("0", AppCore.GetIniVal("ClockTimeZoneCount", ""));
             Assert.Equal(System.TimeZoneInfo.Local.Id, AppCore.GetIniVal("ClockTimeZone0", ""));
+
+            // Removing the only zone, a click on the blank row's remove box, then a zone added.
+            clsTextCommand.DoTextCommand(null, "clock");
+            form = Kit.OpenForm<FrmClock>();
+            var box = Kit.Get<PictureBox>(form, "pictureBox1");
+            int x = ((Kit.Get<int>(form, "buttonsx") + 12) * box.Width + box.Image.Width - 1) / box.Image.Width;
+            var remove = new MouseEventArgs(MouseButtons.Left, 1, x, (12 * box.Height + box.Image.Height - 1) / box.Image.Height, 0);
+            Kit.Call(form, "pictureBox1_MouseDown", form, remove);
+            Assert.Equal(-1, Kit.Get<int>(form, "tzonecount"));
+            Kit.Call(form, "pictureBox1_MouseDown", form, remove);
+            Kit.Get<ComboBox>(form, "comboBox1").SelectedIndex = 0;
+            Kit.Call(form, "button1_Click", form, EventArgs.Empty);
+            Assert.Equal(0, Kit.Get<int>(form, "tzonecount"));
         }
     
         [Fact]
