@@ -320,6 +320,7 @@ namespace DorteTec
                             // 2 as the default.
                             var ns14 = new FrmQuestion(AppCore.rangelimitI(AppCore.GetIniVal("quizlength", "2"), 2d, 1000d, 2d), -1);
                             ns14.ShowDialog();
+                            ns14.Dispose();
                             if (AppCore.flashcardform != null)
                             {
                                 AppCore.flashcardform.Visible = true;

@@ -664,14 +664,14 @@ namespace DorteTec
                         try
                         {
                             // An "x" after "&#" selects hex, so "&#x41;" and "&#65;" give the same
-                            // character.
+                            // character. Codes above the basic plane become a surrogate pair.
                             if (x)
                             {
-                                m.Append((char)System.Convert.ToInt32(zs, 16));
+                                m.Append(char.ConvertFromUtf32(System.Convert.ToInt32(zs, 16)));
                             }
                             else
                             {
-                                m.Append((char)System.Convert.ToInt32(zs));
+                                m.Append(char.ConvertFromUtf32(System.Convert.ToInt32(zs)));
                             }
                         }
                         catch (Exception myErr)
@@ -702,16 +702,18 @@ namespace DorteTec
                 {
                     zs = zs + element;
                 }
-                // More than eight collected characters end the attempt.
+                // More than eight collected characters end the attempt, and are written back.
                 if (z == 2 && zs.Length > 8)
                 {
-                    m.Append(zx);
+                    m.Append(zx + zs);
                     z = 0;
                     zx = "";
                 }
 
             }
 
+            // An entity still open at the end of the text is written back as it stood.
+            if (z != 0) m.Append(zx + zs);
             return m.ToString();
         }
 

@@ -120,9 +120,9 @@ namespace DorteTec
         {
             // Dict_ settings are cleared before each search so values from the previously chosen
             // dictionary don't carry over. The dictionary file sets them again through its INI-V1
-            // lines.
-            AppCore.SetAllIniVal("Dict_", "", true);
+            // lines. An empty search changes nothing, so the shown results keep their settings.
             if (string.IsNullOrEmpty(TxtSearchFor.Text)) return;
+            AppCore.SetAllIniVal("Dict_", "", true);
             int intfinds = 0;
             intfinds = WordSearch(AppCore.respath + FilePaths.slash + "dict" + FilePaths.slash + cboDictionary.Text + ".dic", TxtSearchFor.Text.ToString(), "main", 1000, "word", "");
             // This is read after WordSearch because the dictionary file itself sets

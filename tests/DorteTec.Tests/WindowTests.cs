@@ -137,6 +137,9 @@ namespace DorteTec.Tests
             Kit.Get<ComboBox>(form, "cboDataType").Text = "Html Unicode";
             Kit.Get<TextBox>(form, "textBox1").Text = "&#x41;&#66;";
             Assert.StartsWith("Text:" + System.Environment.NewLine + "AB", Kit.Get<TextBox>(form, "textBox2").Text);
+            // A code above the basic plane becomes its surrogate pair.
+            Kit.Get<TextBox>(form, "textBox1").Text = "&#x1F600;";
+            Assert.StartsWith("Text:" + System.Environment.NewLine + "\U0001F600" + System.Environment.NewLine, Kit.Get<TextBox>(form, "textBox2").Text);
         }
     
         static void AnswerRight(FrmQuestion quiz)
