@@ -20,14 +20,14 @@ namespace DorteTec
                     // Backticks are stripped from the display name so the only backtick separates
                     // it from the Id. The padding to 180 characters keeps the Id out of the
                     // visible text.
-                    comboBox1.Items.Add(timeZoneInfo.DisplayName.ToString().Replace("`", "").PadRight(180) + "`" + timeZoneInfo.Id);
+                    comboBox1.Items.Add(timeZoneInfo.DisplayName.Replace("`", "").PadRight(180) + "`" + timeZoneInfo.Id);
                 }
                 // The stored value is the last index, as written in FormClosing. -1 means nothing
                 // has been saved yet.
                 tzonecount = AppCore.rangelimitI(AppCore.GetIniVal("ClockTimeZoneCount", "-1"), -1.0, 30.0, 1.0);
                 if (tzonecount == -1)
                 {
-                    timezones[0] = TimeZoneInfo.Local.Id.ToString();
+                    timezones[0] = TimeZoneInfo.Local.Id;
                     timezonesTitle[0] = "";
                     tzonecount++;
                 }
@@ -66,41 +66,41 @@ namespace DorteTec
                 DateTime datetoday = DateTime.Now.Date;
                 for (int i = 0; i <= tzonecount; i++)
                 {
-                    bool flag = false;
+                    bool found = false;
                     var systemTimeZones = TimeZoneInfo.GetSystemTimeZones();
                     foreach (TimeZoneInfo timeZoneInfo in systemTimeZones)
                     {
-                        if (timeZoneInfo.Id.ToString() == timezones[i])
+                        if (timeZoneInfo.Id == timezones[i])
                         {
-                            flag = true;
-                            int num = i * 64;
-                            string text = timezonesTitle[i];
-                            if (text == "")
+                            found = true;
+                            int rowy = i * 64;
+                            string title = timezonesTitle[i];
+                            if (title == "")
                             {
-                                text = timeZoneInfo.DisplayName.ToString();
+                                title = timeZoneInfo.DisplayName;
                             }
                             DateTime date = TimeZoneInfo.ConvertTime(DateTime.Now, timeZoneInfo).Date;
                             DateTime time = TimeZoneInfo.ConvertTime(DateTime.Now, timeZoneInfo);
                             string id = time.ToShortTimeString();
-                            graphics.FillRectangle(new SolidBrush(colortime(time.Hour, time.DayOfWeek)), new Rectangle(0, num + 28, 97, 36));
-                            Cfunc.QuickBlit(id, 24, num + 32, 24, Color.White, Color.DarkCyan, bitmap);
+                            graphics.FillRectangle(new SolidBrush(colortime(time.Hour, time.DayOfWeek)), new Rectangle(0, rowy + 28, 97, 36));
+                            Cfunc.QuickBlit(id, 24, rowy + 32, 24, Color.White, Color.DarkCyan, bitmap);
                             for (int j = 1; j < 24; j++)
                             {
                                 // Hour j is drawn at x = 48 + 50*j and is 48 px wide, leaving a 2
                                 // px gap. For j = 23, x = 1198, which ends at 1246, the bitmap
                                 // width.
-                                int num2 = 16 + j * 50 + 32;
+                                int hourx = 16 + j * 50 + 32;
                                 DateTime time2 = TimeZoneInfo.ConvertTime(DateTime.Now, timeZoneInfo).AddHours(j);
-                                graphics.FillRectangle(new SolidBrush(colortime(time2.Hour, time2.DayOfWeek)), new Rectangle(num2, num + 28, 48, 36));
-                                string text2 = time2.Hour.ToString();
-                                int num3 = 0;
-                                if (text2.Length >= 2)
+                                graphics.FillRectangle(new SolidBrush(colortime(time2.Hour, time2.DayOfWeek)), new Rectangle(hourx, rowy + 28, 48, 36));
+                                string hourtext = time2.Hour.ToString();
+                                int hourshift = 0;
+                                if (hourtext.Length >= 2)
                                 {
                                     // Moves two-digit hours left so they sit roughly centred in
                                     // the 48 px cell.
-                                    num3 = -6;
+                                    hourshift = -6;
                                 }
-                                Cfunc.QuickBlit(text2, num2 + 16 + num3, num + 32, 24, Color.White, Color.DarkCyan, bitmap);
+                                Cfunc.QuickBlit(hourtext, hourx + 16 + hourshift, rowy + 32, 24, Color.White, Color.DarkCyan, bitmap);
                             }
                             string d = TimeZoneInfo.ConvertTime(DateTime.Now, timeZoneInfo).Date.ToLongDateString();
                             Color foreColor = Color.White;
@@ -108,29 +108,29 @@ namespace DorteTec
                             // only appears when the two differ.
                             if (date.Subtract(datetoday.Date).TotalDays < 0.0)
                             {
-                                Cfunc.QuickBlit("1 Day Behind: " + d, 640, num + 2, 24, Color.Yellow, Color.Gray, bitmap);
+                                Cfunc.QuickBlit("1 Day Behind: " + d, 640, rowy + 2, 24, Color.Yellow, Color.Gray, bitmap);
                                 foreColor = Color.Yellow;
                             }
                             if (date.Subtract(datetoday.Date).TotalDays > 0.0)
                             {
-                                Cfunc.QuickBlit("1 Day Ahead: " + d, 640, num + 2, 24, Color.Yellow, Color.Gray, bitmap);
+                                Cfunc.QuickBlit("1 Day Ahead: " + d, 640, rowy + 2, 24, Color.Yellow, Color.Gray, bitmap);
                                 foreColor = Color.Yellow;
                             }
-                            Cfunc.QuickBlit(text, 2, num + 2, 24, foreColor, Color.Gray, bitmap);
+                            Cfunc.QuickBlit(title, 2, rowy + 2, 24, foreColor, Color.Gray, bitmap);
                             // The ✕ ↑ ↓ E boxes sit at buttonsx + 0/30/60/90 within the row.
                             // pictureBox1_MouseDown tests the same offsets, so both must change
                             // together.
-                            DrawButton("✕", buttonsx, num + 1, graphics, bitmap, Color.FromArgb(byte.MaxValue, 120, 120, 120));
-                            DrawButton("↑", buttonsx + 30, num + 1, graphics, bitmap, Color.FromArgb(byte.MaxValue, 120, 120, 120));
-                            DrawButton("↓", buttonsx + 60, num + 1, graphics, bitmap, Color.FromArgb(byte.MaxValue, 120, 120, 120));
-                            DrawButton("E", buttonsx + 90, num + 1, graphics, bitmap, Color.FromArgb(byte.MaxValue, 120, 120, 120));
+                            DrawButton("✕", buttonsx, rowy + 1, graphics, bitmap, Color.FromArgb(byte.MaxValue, 120, 120, 120));
+                            DrawButton("↑", buttonsx + 30, rowy + 1, graphics, bitmap, Color.FromArgb(byte.MaxValue, 120, 120, 120));
+                            DrawButton("↓", buttonsx + 60, rowy + 1, graphics, bitmap, Color.FromArgb(byte.MaxValue, 120, 120, 120));
+                            DrawButton("E", buttonsx + 90, rowy + 1, graphics, bitmap, Color.FromArgb(byte.MaxValue, 120, 120, 120));
                         }
                     }
-                    if (!flag)
+                    if (!found)
                     {
                         // An Id with no matching system zone is replaced by the local zone's Id,
                         // and its title is cleared.
-                        timezones[i] = TimeZoneInfo.Local.Id.ToString();
+                        timezones[i] = TimeZoneInfo.Local.Id;
                         timezonesTitle[i] = "";
                     }
                 }
@@ -149,12 +149,10 @@ namespace DorteTec
             private Color ColorFromString(string var, string def)
             {
                 string iniVal = AppCore.GetIniVal(var, def);
-                int num = AppCore.rangelimitI(Convert.ToInt32(VisualBasicCompat.SafeSub(iniVal, 0, 2), 16).ToString(), 0.0, 255.0, 1.0);
-                int num2 = AppCore.rangelimitI(Convert.ToInt32(VisualBasicCompat.SafeSub(iniVal, 2, 2), 16).ToString(), 0.0, 255.0, 1.0);
-                int num3 = AppCore.rangelimitI(Convert.ToInt32(VisualBasicCompat.SafeSub(iniVal, 4, 2), 16).ToString(), 0.0, 255.0, 1.0);
-                Color result = Color.FromArgb(byte.MaxValue, num, num2, num3);
-
-                return result;
+                int red = AppCore.rangelimitI(Convert.ToInt32(VisualBasicCompat.SafeSub(iniVal, 0, 2), 16).ToString(), 0.0, 255.0, 1.0);
+                int green = AppCore.rangelimitI(Convert.ToInt32(VisualBasicCompat.SafeSub(iniVal, 2, 2), 16).ToString(), 0.0, 255.0, 1.0);
+                int blue = AppCore.rangelimitI(Convert.ToInt32(VisualBasicCompat.SafeSub(iniVal, 4, 2), 16).ToString(), 0.0, 255.0, 1.0);
+                return Color.FromArgb(byte.MaxValue, red, green, blue);
             }
 
             private void DrawButton(string cha, int x, int y, Graphics g, Bitmap b, Color c)
@@ -165,42 +163,39 @@ namespace DorteTec
 
             private Color colortime(int hr, DayOfWeek dayofweek)
             {
-                Color result;
                 // Hours 0 to 8 share one colour on every day. After that, weekends use their own
                 // bands, and on weekdays hour 17 still counts as afternoon.
                 if (hr >= 0 && hr < 9)
                 {
-                    result = ColorFromString("ClockMorningCol", "004080");
+                    return ColorFromString("ClockMorningCol", "004080");
                 }
                 else if (dayofweek == DayOfWeek.Saturday || dayofweek == DayOfWeek.Sunday)
                 {
                     if (hr >= 9 && hr < 13)
                     {
-                        result = ColorFromString("ClockMorningCol", "208000");
+                        return ColorFromString("ClockMorningCol", "208000");
                     }
                     else if (hr >= 13 && hr < 17)
                     {
-                        result = ColorFromString("ClockMorningCol", "608000");
+                        return ColorFromString("ClockMorningCol", "608000");
                     }
                     else
                     {
-                        result = ColorFromString("ClockMorningCol", "000080");
+                        return ColorFromString("ClockMorningCol", "000080");
                     }
                 }
                 else if (hr >= 9 && hr < 13)
                 {
-                    result = ColorFromString("ClockMorningCol", "808000");
+                    return ColorFromString("ClockMorningCol", "808000");
                 }
                 else if (hr >= 13 && hr <= 17)
                 {
-                    result = ColorFromString("ClockMorningCol", "A08000");
+                    return ColorFromString("ClockMorningCol", "A08000");
                 }
                 else
                 {
-                    result = ColorFromString("ClockMorningCol", "000080");
+                    return ColorFromString("ClockMorningCol", "000080");
                 }
-
-                return result;
             }
 
             private void button1_Click(object sender, EventArgs e)
@@ -256,18 +251,18 @@ namespace DorteTec
             private void pictureBox1_MouseDown(object sender, MouseEventArgs e)
             {
                 // The image is stretched, so the click is mapped back to bitmap pixels. It is then
-                // split into a row (num3) and a y offset inside that row.
-                int num = e.X * pictureBox1.Image.Width / pictureBox1.Width;
-                int num2 = e.Y * pictureBox1.Image.Height / pictureBox1.Height;
-                int num3 = num2 / 64;
-                num2 %= 64;
+                // split into a row and a y offset inside that row.
+                int x = e.X * pictureBox1.Image.Width / pictureBox1.Width;
+                int y = e.Y * pictureBox1.Image.Height / pictureBox1.Height;
+                int row = y / 64;
+                y %= 64;
                 // The buttons are drawn at row offset 1 and are 24 px tall, so testing against
                 // offset 0 with the inclusive 0..24 range covers them.
-                if (inrange(buttonsx, 0, num, num2) && num3 <= tzonecount)
+                if (inrange(buttonsx, 0, x, y) && row <= tzonecount)
                 {
                     // Removes the row by shifting every later entry down one slot. The blank row
                     // of an empty list has nothing to remove.
-                    for (int i = num3; i < tzonecount; i++)
+                    for (int i = row; i < tzonecount; i++)
                     {
                         timezones[i] = timezones[i + 1];
                         timezonesTitle[i] = timezonesTitle[i + 1];
@@ -276,29 +271,29 @@ namespace DorteTec
                     DoRefresh();
                 }
                 // The first row cannot move up, and the last row cannot move down.
-                if (inrange(buttonsx + 30, 0, num, num2) && num3 > 0)
+                if (inrange(buttonsx + 30, 0, x, y) && row > 0)
                 {
-                    string text = timezones[num3];
-                    timezones[num3] = timezones[num3 - 1];
-                    timezones[num3 - 1] = text;
-                    text = timezonesTitle[num3];
-                    timezonesTitle[num3] = timezonesTitle[num3 - 1];
-                    timezonesTitle[num3 - 1] = text;
+                    string swap = timezones[row];
+                    timezones[row] = timezones[row - 1];
+                    timezones[row - 1] = swap;
+                    swap = timezonesTitle[row];
+                    timezonesTitle[row] = timezonesTitle[row - 1];
+                    timezonesTitle[row - 1] = swap;
                     DoRefresh();
                 }
-                if (inrange(buttonsx + 60, 0, num, num2) && num3 < tzonecount)
+                if (inrange(buttonsx + 60, 0, x, y) && row < tzonecount)
                 {
-                    string text2 = timezones[num3];
-                    timezones[num3] = timezones[num3 + 1];
-                    timezones[num3 + 1] = text2;
-                    text2 = timezonesTitle[num3];
-                    timezonesTitle[num3] = timezonesTitle[num3 + 1];
-                    timezonesTitle[num3 + 1] = text2;
+                    string swap = timezones[row];
+                    timezones[row] = timezones[row + 1];
+                    timezones[row + 1] = swap;
+                    swap = timezonesTitle[row];
+                    timezonesTitle[row] = timezonesTitle[row + 1];
+                    timezonesTitle[row + 1] = swap;
                     DoRefresh();
                 }
-                if (inrange(buttonsx + 90, 0, num, num2))
+                if (inrange(buttonsx + 90, 0, x, y))
                 {
-                    timezonesTitle[num3] = VisualBasicCompat.InputBox(AppCore.version, "Enter a new title for the timezone", "");
+                    timezonesTitle[row] = VisualBasicCompat.InputBox(AppCore.version, "Enter a new title for the timezone", "");
                     DoRefresh();
                 }
             }
@@ -339,7 +334,7 @@ namespace DorteTec
             private void InitializeComponent()
             {
                 components = new System.ComponentModel.Container();
-                System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(FrmClock));
+                System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmClock));
                 comboBox1 = new ComboBox();
                 button1 = new Button();
                 pictureBox1 = new PictureBox();
@@ -399,7 +394,7 @@ namespace DorteTec
                 Controls.Add(button1);
                 Controls.Add(comboBox1);
                 Controls.Add(btnHelp);
-                Icon = (Icon)componentResourceManager.GetObject("$this.Icon");
+                Icon = (Icon)resources.GetObject("$this.Icon");
                 Name = "FrmClock";
                 Text = "Intenational Time Chart";
                 Load += FrmClock_Load;
