@@ -18,44 +18,36 @@ namespace DorteTec
         /// </summary>
         public static Color mycolor(string lin)
         {
-            Color result;
             if (lin.Equals("red"))
             {
-                result = Color.FromArgb(255, 255, 200, 200);
+                return Color.FromArgb(255, 255, 200, 200);
             }
             else
             {
-                result = Color.FromArgb(255, 200, 255, 200);
+                return Color.FromArgb(255, 200, 255, 200);
             }
-
-            return result;
         }
 
         public static Color ColorNum(int i, Control ctr)
         {
-            Color result;
             if ((AppCore.UiTheme == "" || AppCore.UiTheme == "default") && i == 0)
             {
                 if (ctr.GetType() == typeof(TextBox))
                 {
-                    result = SystemColors.Window;
-                    return result;
+                    return SystemColors.Window;
                 }
 
                 if (ctr.GetType() == typeof(ListBox))
                 {
-                    result = SystemColors.Window;
-                    return result;
+                    return SystemColors.Window;
                 }
             }
 
-            result = ColorNum(i);
-            return result;
+            return ColorNum(i);
         }
 
         public static Color ColorNum(int i)
         {
-            Color result;
             // Index -1 means "next foreground colour". When a sequence is active (UiSequence of 1
             // or more) it hands out 1, 2, … 6 and then wraps back to 1. For example, with
             // UiSequence at 6 this call uses 6, the counter becomes 7, and it is reset to 1.
@@ -79,125 +71,105 @@ namespace DorteTec
             // The indexes 1 to 6 are the foreground colours.
             if ((AppCore.UiTheme == "" || AppCore.UiTheme == "default") && (i == -2 | i == 0))
             {
-                result = SystemColors.ButtonFace;
-                return result;
+                return SystemColors.ButtonFace;
             }
 
             if ((AppCore.UiTheme == "" || AppCore.UiTheme == "default") && (i == 1 | i == 2 | i == 3 | i == 4 | i == 5 | i == 6))
             {
-                result = SystemColors.ControlText;
-                return result;
+                return SystemColors.ControlText;
             }
 
             if (AppCore.UiTheme == "shadow" && (i == -2 | i == 0))
             {
-                result = Color.FromArgb(255, 64, 64, 64);
-                return result;
+                return Color.FromArgb(255, 64, 64, 64);
             }
 
             if (AppCore.UiTheme == "shadow" && (i == 1 | i == 2 | i == 3 | i == 4 | i == 5 | i == 6))
             {
-                result = Color.FromArgb(255, 200, 200, 200);
-                return result;
+                return Color.FromArgb(255, 200, 200, 200);
             }
 
             if (AppCore.UiTheme == "spectrum" || AppCore.UiTheme == "radiant2")
             {
                 if (AppCore.UiTheme == "radiant2" && (i == 0 | i == -2))
                 {
-                    result = Color.FromArgb(255, 48, 48, 48);
-                    return result;
+                    return Color.FromArgb(255, 48, 48, 48);
                 }
 
                 if (i == -2)
                 {
-                    result = Color.FromArgb(255, 48, 48, 48);
-                    return result;
+                    return Color.FromArgb(255, 48, 48, 48);
                 }
 
                 if (i == 0)
                 {
-                    result = Color.Black;
-                    return result;
+                    return Color.Black;
                 }
 
                 if (i == 1)
                 {
-                    result = Color.Magenta;
-                    return result;
+                    return Color.Magenta;
                 }
 
                 if (i == 2)
                 {
-                    result = Color.Yellow;
-                    return result;
+                    return Color.Yellow;
                 }
 
                 if (i == 3)
                 {
-                    result = Color.Cyan;
-                    return result;
+                    return Color.Cyan;
                 }
 
                 if (i == 4)
                 {
-                    result = Color.Red;
-                    return result;
+                    return Color.Red;
                 }
 
                 if (i == 5)
                 {
-                    result = Color.Lime;
-                    return result;
+                    return Color.Lime;
                 }
 
                 if (i == 6)
                 {
-                    result = Color.DeepSkyBlue;
-                    return result;
+                    return Color.DeepSkyBlue;
                 }
             }
 
             if (AppCore.UiTheme == "ember" && (i == -2 | i == 0))
             {
-                result = Color.FromArgb(255, 48, 48, 48);
-                return result;
+                return Color.FromArgb(255, 48, 48, 48);
             }
 
             if (AppCore.UiTheme == "ember" && i == 1)
             {
-                result = Color.FromArgb(255, 192, 0, 0);
-                return result;
+                return Color.FromArgb(255, 192, 0, 0);
             }
 
             if (AppCore.UiTheme == "ember" && i == 2)
             {
-                result = Color.FromArgb(255, 255, 0, 0);
-                return result;
+                return Color.FromArgb(255, 255, 0, 0);
             }
 
             if (AppCore.UiTheme == "ember" && i == 3)
             {
-                result = Color.FromArgb(255, 255, 64, 0);
-                return result;
+                return Color.FromArgb(255, 255, 64, 0);
             }
 
             if (AppCore.UiTheme == "ember" && i == 4)
             {
-                result = Color.FromArgb(255, 255, 128, 0);
-                return result;
+                return Color.FromArgb(255, 255, 128, 0);
             }
 
             if (AppCore.UiTheme == "ember" && i == 5)
             {
-                result = Color.FromArgb(255, 255, 192, 0);
-                return result;
+                return Color.FromArgb(255, 255, 192, 0);
             }
 
             if (AppCore.UiTheme == "ember" && i == 6)
             {
-                result = Color.FromArgb(255, 255, 255, 0);
-                return result;
+                return Color.FromArgb(255, 255, 255, 0);
             }
 
             if (AppCore.UiTheme == "highvis" || AppCore.UiTheme == "whiteout" || AppCore.UiTheme == "radiant")
@@ -211,14 +183,12 @@ namespace DorteTec
                 {
                     if (i == 0)
                     {
-                        result = Color.Black;
-                        return result;
+                        return Color.Black;
                     }
 
                     if (i == -2)
                     {
-                        result = Color.FromArgb(255, 48, 48, 48);
-                        return result;
+                        return Color.FromArgb(255, 48, 48, 48);
                     }
 
                     r = 255;
@@ -229,14 +199,12 @@ namespace DorteTec
                 {
                     if (i == 0)
                     {
-                        result = Color.White;
-                        return result;
+                        return Color.White;
                     }
 
                     if (i == -2)
                     {
-                        result = Color.White;
-                        return result;
+                        return Color.White;
                     }
 
                     r = 95;
@@ -247,14 +215,12 @@ namespace DorteTec
                 {
                     if (i == 0)
                     {
-                        result = Color.FromArgb(255, 32, 32, 32);
-                        return result;
+                        return Color.FromArgb(255, 32, 32, 32);
                     }
 
                     if (i == -2)
                     {
-                        result = Color.FromArgb(255, 48, 48, 48);
-                        return result;
+                        return Color.FromArgb(255, 48, 48, 48);
                     }
 
                     r = 255;
@@ -265,40 +231,33 @@ namespace DorteTec
                 // red, green and blue.
                 if (i == 1 | i == -2)
                 {
-                    result = Color.FromArgb(255, r, o, o);
-                    return result;
+                    return Color.FromArgb(255, r, o, o);
                 }
                 else if (i == 2)
                 {
-                    result = Color.FromArgb(255, o, r, o);
-                    return result;
+                    return Color.FromArgb(255, o, r, o);
                 }
                 else if (i == 3)
                 {
-                    result = Color.FromArgb(255, o, o, r);
-                    return result;
+                    return Color.FromArgb(255, o, o, r);
                 }
                 else if (i == 4)
                 {
-                    result = Color.FromArgb(255, r, r, o);
-                    return result;
+                    return Color.FromArgb(255, r, r, o);
                 }
                 else if (i == 5)
                 {
-                    result = Color.FromArgb(255, r, o, r);
-                    return result;
+                    return Color.FromArgb(255, r, o, r);
                 }
                 else if (i == 6)
                 {
-                    result = Color.FromArgb(255, o, r, r);
-                    return result;
+                    return Color.FromArgb(255, o, r, r);
                 }
             }
 
             // This is the fallback for any theme name or index that none of the branches above
             // handles.
-            result = Color.White;
-            return result;
+            return Color.White;
         }
 
 
@@ -406,10 +365,10 @@ namespace DorteTec
                     {
                         Color p = bmp.GetPixel(x, y);
                         Color p2 = p;
-                        int a = (int)p.A;
-                        int pr = (int)p.R;
-                        int pg = (int)p.G;
-                        int pb = (int)p.B;
+                        int a = p.A;
+                        int pr = p.R;
+                        int pg = p.G;
+                        int pb = p.B;
                         // Inversion skips nearly transparent pixels (alpha 16 or less), so the
                         // faint edge pixels are not turned into visible halos.
                         if (invert && a > 16)
@@ -439,7 +398,7 @@ namespace DorteTec
                             // The grey level is multiplied by the button's ForeColor. This means
                             // ForeColor must already be themed before this method runs, as ThemeUi
                             // and ThemeChildren do.
-                            p2 = Color.FromArgb(a, (int)btn.ForeColor.R * pr / 255, (int)btn.ForeColor.G * pg / 255, (int)btn.ForeColor.B * pb / 255);
+                            p2 = Color.FromArgb(a, btn.ForeColor.R * pr / 255, btn.ForeColor.G * pg / 255, btn.ForeColor.B * pb / 255);
                         }
                         if (AppCore.UiTheme == "whiteout")
                         {
@@ -461,7 +420,7 @@ namespace DorteTec
                                 pb = pb * a / 255;
                             }
 
-                            p2 = Color.FromArgb(a, (int)btn.ForeColor.R * pr / 255, (int)btn.ForeColor.G * pg / 255, (int)btn.ForeColor.B * pb / 255);
+                            p2 = Color.FromArgb(a, btn.ForeColor.R * pr / 255, btn.ForeColor.G * pg / 255, btn.ForeColor.B * pb / 255);
                         }
                         if (AppCore.UiTheme == "shadow")
                         {
@@ -493,7 +452,7 @@ namespace DorteTec
                                 pb = pb * a / 255;
                             }
 
-                            p2 = Color.FromArgb(a, (int)btn.ForeColor.R * pr / 255, (int)btn.ForeColor.G * pg / 255, (int)btn.ForeColor.B * pb / 255);
+                            p2 = Color.FromArgb(a, btn.ForeColor.R * pr / 255, btn.ForeColor.G * pg / 255, btn.ForeColor.B * pb / 255);
                         }
                         if (AppCore.UiTheme == "spectrum" || AppCore.UiTheme == "radiant2")
                         {
@@ -507,7 +466,7 @@ namespace DorteTec
                                 pb = pb * a / 255;
                             }
 
-                            p2 = Color.FromArgb(a, (int)btn.ForeColor.R * pr / 255, (int)btn.ForeColor.G * pg / 255, (int)btn.ForeColor.B * pb / 255);
+                            p2 = Color.FromArgb(a, btn.ForeColor.R * pr / 255, btn.ForeColor.G * pg / 255, btn.ForeColor.B * pb / 255);
                         }
 
                         bmp.SetPixel(x, y, p2);
@@ -632,7 +591,6 @@ namespace DorteTec
 
         public static string brfix(string lin, bool allowbr)
         {
-            string result;
             if (allowbr)
             {
                 // The allowbr flag decides whether <br> becomes a real line break or a single
@@ -644,8 +602,7 @@ namespace DorteTec
                 lin = lin.Replace("<br>", " ");
             }
 
-            result = lin;
-            return result;
+            return lin;
         }
         
         public static void FadeIn(Form form, double op)
@@ -694,27 +651,26 @@ namespace DorteTec
 
 
             string langpack = AppCore.GetIniVal("UiLangPack", "");
-            string result;
             // When the language pack file is absent, the default text is returned as it is,
             // without any <br> conversion.
             if (!FilePaths.exists(AppCore.respath + "\\mlui\\" + langpack))
             {
-                result = defaulttext;
+                return defaulttext;
             }
             else
             {
                 string mlipack = "";
-                string ret = "";
-                string aname2 = "";
+                string byname = "";
+                string bytext = "";
                 StreamReader tf = new StreamReader(FilePaths.PathFix(AppCore.respath + "\\mlui\\" + langpack));
                 while (tf.Peek() >= 0)
                 {
                     string lin = tf.ReadLine();
                     string splitter = AppCore.GetSplitter(lin);
-                    string qwe = StringSplitter.GetItem(lin, splitter, 1);
+                    string id = StringSplitter.GetItem(lin, splitter, 1);
                     // Only MLI-V1 lines hold translations. The first one found also supplies the
                     // pack name used when new entries are appended.
-                    if (qwe.Equals("MLI-V1"))
+                    if (id.Equals("MLI-V1"))
                     {
                         if (mlipack == "")
                         {
@@ -728,23 +684,21 @@ namespace DorteTec
                         // scan.
                         if (defaulttext.ToLower().Equals(defaulttx2.ToLower()) && defaulttx2 != "")
                         {
-                            aname2 = AppCore.GetVar(lin, "string");
-                            if (aname2 != "")
+                            bytext = AppCore.GetVar(lin, "string");
+                            if (bytext != "")
                             {
                                 tf.Close();
-                                result = brfix(aname2.ToString(), allowbr);
-                                return result;
+                                return brfix(bytext, allowbr);
                             }
                         }
 
                         if (name.ToLower().Equals(mliname.ToLower()) && mliname != "")
                         {
-                            ret = AppCore.GetVar(lin, "string");
-                            if (ret != "")
+                            byname = AppCore.GetVar(lin, "string");
+                            if (byname != "")
                             {
                                 tf.Close();
-                                result = brfix(ret.ToString(), allowbr);
-                                return result;
+                                return brfix(byname, allowbr);
                             }
                         }
                     }
@@ -757,13 +711,13 @@ namespace DorteTec
                 }
 
                 tf.Close();
-                if (ret != "")
+                if (byname != "")
                 {
-                    result = brfix(ret.ToString(), allowbr);
+                    return brfix(byname, allowbr);
                 }
-                else if (aname2 != "")
+                else if (bytext != "")
                 {
-                    result = brfix(aname2.ToString(), allowbr);
+                    return brfix(bytext, allowbr);
                 }
                 else
                 {
@@ -783,11 +737,9 @@ namespace DorteTec
                         }
                     }
 
-                    result = brfix(defaulttext, allowbr);
+                    return brfix(defaulttext, allowbr);
                 }
             }
-
-            return result;
         }
 
     }
