@@ -8,16 +8,16 @@ internal static class sayitmod
     /// <summary>
     /// Says a list split by "`": "r>N" sets the rate, "l>NAME" picks a voice for the language
     /// named, "w>PATH" sends what follows into that wav file, and any other non-empty item is
-    /// said. lang is "pause" to wait until all is said, or "nopause" to go on at once.
+    /// said. mode is "pause" to wait until all is said, or "nopause" to go on at once.
     /// </summary>
-    public static void sayit(string lin, string lang)
+    public static void sayit(string lin, string mode)
     {
         if (DorteTec.FilePaths.IsLinux)
         {
             return;
 
         }
-        SayWithSpeechEngine(lin, lang);
+        SayWithSpeechEngine(lin, mode);
     }
 
     // The Windows speech engine is called only from here, so Mono, which has no System.Speech,
@@ -78,7 +78,7 @@ internal static class sayitmod
 
     public static string speedspeek(string shorttxt)
     {
-        if ((shorttxt == null))
+        if (shorttxt == null)
         {
             return "";
         }

@@ -19,25 +19,25 @@ namespace DorteTec
 
 			// Screen size class from 1 to 5. Each later check overrides the one before, so the
 			// largest size both dimensions meet wins, e.g. 1280x1024 gives 4.
-			int tmpd = 1;
+			int screenclass = 1;
 
 			if (Screen.PrimaryScreen.WorkingArea.Width >= 800)
 				if (Screen.PrimaryScreen.WorkingArea.Height >= 600)
-					tmpd = 2;
+					screenclass = 2;
 
 			if (Screen.PrimaryScreen.WorkingArea.Width >= 1024)
 				if (Screen.PrimaryScreen.WorkingArea.Height >= 768)
-					tmpd = 3;
+					screenclass = 3;
 
 			if (Screen.PrimaryScreen.WorkingArea.Width >= 1280)
 				if (Screen.PrimaryScreen.WorkingArea.Height >= 1024)
-					tmpd = 4;
+					screenclass = 4;
 
 			if (Screen.PrimaryScreen.WorkingArea.Width >= 1600)
 				if (Screen.PrimaryScreen.WorkingArea.Height >= 1200)
-					tmpd = 5;
+					screenclass = 5;
 
-			AppCore.SetIniVal("ScreenResolution", tmpd.ToString());
+			AppCore.SetIniVal("ScreenResolution", screenclass.ToString());
 
 			if (FilePaths.IsLinux == false)
 			{
@@ -211,11 +211,10 @@ namespace DorteTec
 
 			Application.Run(new frmInstantForm(AppCore.respath + FilePaths.slash + "frm" + FilePaths.slash + "MainMenu.frm"));
 
-			TextBox boxer = null;
+			TextBox box = null;
 			// The "Please Wait.. Saving" window stays up while ApplicationExit saves settings and
 			// scores.
-			Form pframe = VisualBasicCompat.PopForm(AppCore.version, "Please Wait.. Saving", "nobuttons", ref boxer);
-			double oplod = pframe.Opacity;
+			Form pframe = VisualBasicCompat.PopForm(AppCore.version, "Please Wait.. Saving", "nobuttons", ref box);
 			pframe.Show();
 			pframe.Refresh();
 			clsTextCommand.DoTextCommand(null, "ApplicationExit");
