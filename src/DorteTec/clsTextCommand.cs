@@ -61,38 +61,37 @@ namespace DorteTec
                 switch (id)
                 {
                     case 0: // fileconverter
-                        var ns = new FrmFileConverter();
-                        ns.Show();
+                        var fileconverter = new FrmFileConverter();
+                        fileconverter.Show();
                         break;
                     case 1: // texttricks
-                        var ns1 = new FrmTextTricks();
-                        ns1.Show();
+                        var texttricks = new FrmTextTricks();
+                        texttricks.Show();
                         break;
                     case 2: // fileeditor
                         var ofn = new OpenFileDialog();
                         ofn.Filter = "All files (*.*)|*.*";
-                        var r = ofn.ShowDialog();
-                        if (r == DialogResult.OK)
+                        if (ofn.ShowDialog() == DialogResult.OK)
                         {
-                            var ns2 = new FrmListEditor("file", ofn.FileName);
-                            ns2.Show();
+                            var fileeditor = new FrmListEditor("file", ofn.FileName);
+                            fileeditor.Show();
                         }
                         break;
                     case 3: // listeditor
-                        var ns3 = new FrmListEditor("", "");
-                        ns3.Show();
+                        var listeditor = new FrmListEditor("", "");
+                        listeditor.Show();
                         break;
                     case 4: // resourcebuilder
-                        var ns4 = new FrmResourceBuilder();
-                        ns4.Show();
+                        var resourcebuilder = new FrmResourceBuilder();
+                        resourcebuilder.Show();
                         break;
                     case 5: // charactermap
-                        var ns5 = new FrmCharacterMap();
-                        ns5.Show();
+                        var charactermap = new FrmCharacterMap();
+                        charactermap.Show();
                         break;
                     case 6: // unicodeconverter 
-                        var ns6 = new FrmUnicodeConvert();
-                        ns6.Show();
+                        var unicodeconverter = new FrmUnicodeConvert();
+                        unicodeconverter.Show();
                         break;
                     case 7: // speechnone
                         // Every speech mode also clears mute, so picking a mode always turns
@@ -137,12 +136,12 @@ namespace DorteTec
 
                         break;
                     case 11: // texttospeech
-                        var ns7 = new FrmSayit();
-                        ns7.Show();
+                        var texttospeech = new FrmSayit();
+                        texttospeech.Show();
                         break;
                     case 12: // randsort
                         var i = 0;
-                        var swap = 0;
+                        var done = 0;
                         do
                         {
                             // Rnd() is below 1, so with MaxData 9 the scaled value runs from 0 up
@@ -154,18 +153,18 @@ namespace DorteTec
                             i = i + 1;
                             // The loop stops once i reaches MaxData, so the final index is only
                             // moved when it is picked as w.
-                            if ((i >= AppCore.MaxData))
+                            if (i >= AppCore.MaxData)
                             {
-                                swap = 1;
+                                done = 1;
                             }
-                        } while (!((swap == 1)));
+                        } while (done != 1);
                         break;
                     case 13: // makewaves
                         // Export runs only if the reply contains "yes" in any case. Any other
                         // reply skips it.
                         if (VisualBasicCompat.InputBox(AppCore.version, "This will export all the flashcards as wav files", "yes/no").ToLower().Contains("yes"))
                         {
-                            int i9 = 0;
+                            int wordnum = 0;
                             // The counter starts above 1000 so the first matching word opens a new
                             // file. After that, each file holds up to 1000 words.
                             int bcount = 1111;
@@ -173,21 +172,21 @@ namespace DorteTec
                             // Export makes one pass per score value: -21 stands for score 999,
                             // then the passes cover -20 through 20. That is 42 passes over the
                             // list.
-                            int uniqueid = -21;
+                            int passscore = -21;
                             string outlist = "";
-                            if ((!System.IO.Directory.Exists("wav")))
+                            if (!System.IO.Directory.Exists("wav"))
                             {
                                 System.IO.Directory.CreateDirectory("wav");
                             }
 
                             do
                             {
-                                var j9 = AppCore.GetScore(i9);
+                                var score = AppCore.GetScore(wordnum);
                                 // Only words whose score equals the current pass value are
                                 // exported, so each file holds words of one score.
-                                if (uniqueid == j9 || (uniqueid == -21 && j9 == 999))
+                                if (passscore == score || (passscore == -21 && score == 999))
                                 {
-                                    if ((bcount >= 1000))
+                                    if (bcount >= 1000)
                                     {
                                         Application.DoEvents();
                                         if (outlist.Length > 0)
@@ -201,20 +200,19 @@ namespace DorteTec
                                         // The file number is padded to three digits, so file 7
                                         // gives "007". The score of the first word is added to the
                                         // name.
-                                        outlist = "w>wav\\DorteTec_" + VisualBasicCompat.Right("000" + filecount, 3) + "_" + AppCore.GetScore(i9) + ".wav`";
+                                        outlist = "w>wav\\DorteTec_" + VisualBasicCompat.Right("000" + filecount, 3) + "_" + AppCore.GetScore(wordnum) + ".wav`";
                                         Application.DoEvents();
                                         bcount = 0;
                                         filecount = filecount + 1;
                                     }
 
-                                    int randompick = AppCore.FindRandomQuizByWord(i9, true);
+                                    int randompick = AppCore.FindRandomQuizByWord(wordnum, true);
                                     string itemlist = AppCore.DoStringVars(AppCore.GetVar(AppCore.QuizLayout[randompick], "SpeechSequence"), "", "%");
-                                    itemlist = AppCore.DoStringVars(itemlist, AppCore.WordArray[i9], "%");
+                                    itemlist = AppCore.DoStringVars(itemlist, AppCore.WordArray[wordnum], "%");
                                     string splitter = AppCore.GetSplitter(itemlist);
                                     string speech = "";
-                                    var loopTo = StringSplitter.CountItems(itemlist, splitter);
-                                    for (int k9 = 1; k9 <= loopTo; k9++)
-                                        speech = speech + VisualBasicCompat.Left(StringSplitter.GetItem(itemlist, splitter, k9), 100) + "`";
+                                    for (int k = 1; k <= StringSplitter.CountItems(itemlist, splitter); k++)
+                                        speech = speech + VisualBasicCompat.Left(StringSplitter.GetItem(itemlist, splitter, k), 100) + "`";
                                     outlist = outlist + sayitmod.speedspeek(speech);
                                     outlist = outlist + "`";
                                     bcount = bcount + 1;
@@ -222,14 +220,14 @@ namespace DorteTec
 
                                 // At the end of the list the index wraps to 0 and the next score
                                 // value begins.
-                                i9 = i9 + 1;
-                                if (i9 > AppCore.MaxData)
+                                wordnum = wordnum + 1;
+                                if (wordnum > AppCore.MaxData)
                                 {
-                                    i9 = 0;
-                                    uniqueid = uniqueid + 1;
+                                    wordnum = 0;
+                                    passscore = passscore + 1;
                                 }
                             }
-                            while (!((i9 > AppCore.MaxData || uniqueid > 20)));
+                            while (!(wordnum > AppCore.MaxData || passscore > 20));
                             // The last batch is never flushed inside the loop, so it is spoken
                             // here.
                             sayitmod.sayit(outlist, "pause");
@@ -246,7 +244,7 @@ namespace DorteTec
                         {
                             // Mute switches between 0 and 1.
                             AppCore.mute = 1 - AppCore.mute;
-                            if ((AppCore.mute == 0))
+                            if (AppCore.mute == 0)
                             {
                                 VisualBasicCompat.PopFormTime(AppCore.version, ThemeUtil.GetTrans("UnMuted", "Speech is Enabled", false), 1000);
                             }
@@ -258,33 +256,33 @@ namespace DorteTec
 
                         break;
                     case 15: // dictionary
-                        var ns8 = new frmSearch();
-                        ns8.Show();
+                        var dictionary = new frmSearch();
+                        dictionary.Show();
                         break;
                     case 16: // clock
-                        var ns9 = new FrmClock();
-                        ns9.Show();
+                        var clock = new FrmClock();
+                        clock.Show();
                         break;
                     case 17: // calculator
-                        var ns10 = new FrmCalc();
-                        ns10.Show();
+                        var calculator = new FrmCalc();
+                        calculator.Show();
                         break;
                     case 18: // onscreenkeyboard
-                        var ns11 = new FrmOsk();
-                        ns11.Show();
+                        var onscreenkeyboard = new FrmOsk();
+                        onscreenkeyboard.Show();
                         break;
                     case 19: // texteditor
-                        var ns12 = new frmTextEditor();
-                        ns12.Show();
+                        var texteditor = new frmTextEditor();
+                        texteditor.Show();
                         break;
                     case 20: // frmbmpbuilder
-                        var ns13 = new FrmBmpBuilder();
-                        ns13.Show();
+                        var bmpbuilder = new FrmBmpBuilder();
+                        bmpbuilder.Show();
                         break;
                     case 21: // reloadglobals
                         // ScoreBlankVal is only changed when MinZeroWords is negative. Otherwise
                         // it keeps its current value.
-                        if ((VisualBasicCompat.CInt(AppCore.GetIniVal("MinZeroWords", "0")) < 0))
+                        if (VisualBasicCompat.CInt(AppCore.GetIniVal("MinZeroWords", "0")) < 0)
                         {
                             AppCore.ScoreBlankVal = "0";
                         }
@@ -318,9 +316,9 @@ namespace DorteTec
 
                             // Quiz length comes from settings and is kept between 2 and 1000, with
                             // 2 as the default.
-                            var ns14 = new FrmQuestion(AppCore.rangelimitI(AppCore.GetIniVal("quizlength", "2"), 2d, 1000d, 2d), -1);
-                            ns14.ShowDialog();
-                            ns14.Dispose();
+                            var quiz = new FrmQuestion(AppCore.rangelimitI(AppCore.GetIniVal("quizlength", "2"), 2d, 1000d, 2d), -1);
+                            quiz.ShowDialog();
+                            quiz.Dispose();
                             if (AppCore.flashcardform != null)
                             {
                                 AppCore.flashcardform.Visible = true;
