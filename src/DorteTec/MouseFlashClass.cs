@@ -229,21 +229,21 @@ namespace DorteTec
 			}
 			SuspendLayout();
 
-			bool flags = true;
-			int flagi = 0;
+			bool redraw = true;
+			int tries = 0;
 			// Redraws while a card lacks its second line or both its third and fourth lines,
 			// giving up after 100 tries so an empty study list cannot hang the timer.
-			while (flags && flagi < 100) {
-				flags = false;
-				flagi += 1;
+			while (redraw && tries < 100) {
+				redraw = false;
+				tries += 1;
 
-				int score = AppCore.randans(false);
+				int wordnum = AppCore.randans(false);
 				string sequence = "";
-				int q = AppCore.FindRandomQuizByWord(score, true);
+				int q = AppCore.FindRandomQuizByWord(wordnum, true);
 				sequence = AppCore.DoStringVars(AppCore.GetVar(AppCore.QuizLayout[q], "Sequence"), "", "%");
 				SpeechSequence = AppCore.DoStringVars(AppCore.GetVar(AppCore.QuizLayout[q], "SpeechSequence"), "", "%");
 
-				// An empty layout sequence shows a placeholder; flags stays false, so the loop
+				// An empty layout sequence shows a placeholder; redraw stays false, so the loop
 				// ends at once.
 				if (sequence.Length == 0) {
 					flashcardline[0] = "No Valid Flashcards";
@@ -252,13 +252,13 @@ namespace DorteTec
 					}
 				} else {
 					string splitter = AppCore.GetSplitter(sequence);
-					SpeechSequence = AppCore.DoStringVars(SpeechSequence, AppCore.WordArray[score], "%");
+					SpeechSequence = AppCore.DoStringVars(SpeechSequence, AppCore.WordArray[wordnum], "%");
 					for (int n = 0; n <= 4; n++) {
 						string setting = StringSplitter.GetItem(sequence, splitter, n + 1);
-						flashcardline[n] = AppCore.GetWordVar(score, setting);
+						flashcardline[n] = AppCore.GetWordVar(wordnum, setting);
 					}
-					if (flashcardline[1] == "") flags = true;
-					if (flashcardline[2] == "" && flashcardline[3] == "") flags = true;
+					if (flashcardline[1] == "") redraw = true;
+					if (flashcardline[2] == "" && flashcardline[3] == "") redraw = true;
 				}
 			}
 
@@ -334,7 +334,7 @@ namespace DorteTec
 		{
 			Width = 0;
 			Height = 0;
-			const double ww = 320;
+			const float ww = 320;
 			float mmx = 0;
 			Graphics gp = Graphics.FromImage(mybmp);
 			clearbmp(lastheight);
@@ -353,7 +353,7 @@ namespace DorteTec
 			if (gp.MeasureString(splittext, senjifont2).Width > mmx) mmx = gp.MeasureString(splittext, senjifont2).Width;
 			// Width is held to the 320-pixel bitmap so the window never shows beyond what was
 			// drawn.
-			if (mmx > ww) mmx = 320;
+			if (mmx > ww) mmx = ww;
 
 			if (splittext.Length > 0) gp.DrawString(splittext, senjifont2, new SolidBrush(ThemeUtil.ColorNum(-1)), 3, 3 + senjifont1.Height * 3);
 			int mmy = senjifont1.Height * 3 + senjifont2.Height * 2;
