@@ -178,7 +178,7 @@ namespace DorteTec
 			}
 			else
 			{
-				ret = ufontblit(unicode, (int)xpos, (int)ypos, sx, sy, fsz, color, color2, mybmp, fixedwid);
+				ret = ufontblit(unicode, xpos, ypos, sx, sy, fsz, color, color2, mybmp, fixedwid);
 			}
 			
 			
@@ -191,9 +191,7 @@ namespace DorteTec
 		}
         public static int QuickBlit(string unicode, int xpos, int ypos, int fsz, Color color, Color color2, Bitmap mybmp)
         {
-            int ret = QuickBlit(unicode, xpos, ypos, fsz, color, color2, mybmp, 0, false);
-
-            return ret;
+            return QuickBlit(unicode, xpos, ypos, fsz, color, color2, mybmp, 0, false);
         }
 
         /// <summary>
@@ -215,12 +213,12 @@ namespace DorteTec
             float sxy = 0.8F;
             int zwid = -1;
             int vsize = 32;
-            int vqty = 67;
+            int cell = 67;
             int vfsz = fsz;
             int vfsz2 = fsz;
             int uptr = 0;
             int xoff = 0;
-            int u8b1 = 0;
+            int sheet = 0;
             string fname = "/fnt/font" + fsz.ToString() + "/" + fsz.ToString();
             // Size 24 draws from the 48 sheet. The cell size doubles and the horizontal scale is
             // halved to match: 1 becomes -2, -2 becomes -4, 2 becomes 1.
@@ -259,43 +257,39 @@ namespace DorteTec
                 // is only an upper bound.
                 if (uptr < unicode.Length)
                 {
-                    vqty = VisualBasicCompat.AscW(unicode.Substring(uptr, 1));
+                    cell = VisualBasicCompat.AscW(unicode.Substring(uptr, 1));
                 }
                 else
                 {
-                    vqty = 0;
+                    cell = 0;
                 }
                 // Example: code 1090 gives sheet 1 (suffix "-0001.bmp") and cell 66, which is
                 // column 2, row 2. Cell offsets are column*vfsz and row*vfsz2.
-                u8b1 = (int)vqty / (vsize * vsize);
-                vqty = (int)vqty % (vsize * vsize);
+                sheet = cell / (vsize * vsize);
+                cell = cell % (vsize * vsize);
 
                 string inp;
                 
 
-                inp = AppCore.respath + fname + "-" + VisualBasicCompat.Right("0000" + u8b1.ToString(), 4) + ".bmp";
+                inp = AppCore.respath + fname + "-" + VisualBasicCompat.Right("0000" + sheet.ToString(), 4) + ".bmp";
                 
                 // Cell 0 of a later sheet (code 1024, the ideographic space 12288 and so on) is a
                 // character too; only code 0 draws nothing.
-                if (vqty > 0 || u8b1 > 0)
+                if (cell > 0 || sheet > 0)
                 {
                     // Characters that start past the right edge are neither drawn nor advanced
                     // over.
                     if (xpos + xoff < mybmp.Width)
                     {   // Need not Draw if outside view
-                        zwid = (int)fileblit(inp, (int)(xpos + xoff), ypos, ((int)vqty % vsize) * vfsz, ((int)vqty / vsize) * vfsz2, vfsz, vfsz2, (int)sx, (int)sy, color, color2, mybmp);
+                        zwid = fileblit(inp, xpos + xoff, ypos, (cell % vsize) * vfsz, (cell / vsize) * vfsz2, vfsz, vfsz2, sx, sy, color, color2, mybmp);
                         if (zwid < 0)
                         {
                             // A glyph with no set pixels (-1) advances a third of dunit.
-                            zwid = (int)(dunit / 3);
-                        }
-                        else
-                        {
-                            zwid = VisualBasicCompat.CInt(zwid);
+                            zwid = dunit / 3;
                         }
                         if (fixedwid)
                         {
-                            zwid = (int)dunit;
+                            zwid = dunit;
                         }
                         xoff = xoff + zwid + 1; // Kerning adjustment
                     }
@@ -413,7 +407,7 @@ namespace DorteTec
                                     {
                                         mxs = x + (7 - i);
                                     }
-                                    putpixel(mybmp, (int)(scrx + x + (7 - i)), scry + y, color);
+                                    putpixel(mybmp, scrx + x + (7 - i), scry + y, color);
                                 }
                                 else
                                 {
@@ -425,7 +419,7 @@ namespace DorteTec
                                     {
                                         for (move2 = 0; move2 < scly; move2++)
                                         {
-                                            putpixel(mybmp, (int)(scrx + ((7 - i) + x) * sclx + move1), scry + y * scly + move2, color);
+                                            putpixel(mybmp, scrx + ((7 - i) + x) * sclx + move1, scry + y * scly + move2, color);
                                         }
                                     }
                                 }
@@ -452,7 +446,7 @@ namespace DorteTec
                                 }
                                 // Integer division merges source columns and rows; with -2, rows 4
                                 // and 5 both land on scry+2.
-                                putpixel(mybmp, (int)(scrx + (x + (7 - i)) / (-sclx)), scry + y / (-scly), c);
+                                putpixel(mybmp, scrx + (x + (7 - i)) / (-sclx), scry + y / (-scly), c);
                                 bitsonthisrow = bitsonthisrow - 1;
                             }
                         }
