@@ -212,8 +212,7 @@ internal static class AppCore
 	
 	public static string engtrim(string lin)
 	{
-		string returnlin = VisualBasicCompat.Trim(StringSplitter.GetItem(lin, "|", 0));
-		return returnlin;
+		return VisualBasicCompat.Trim(StringSplitter.GetItem(lin, "|", 0));
 	}
 	
 	public static string DoStringVars(string lin, string Wordsource, string marker)
@@ -914,8 +913,7 @@ internal static class AppCore
 		StreamReader SRs = new StreamReader(FilePaths.PathFix(source));
 		StreamWriter SWs = new StreamWriter(dest, append, System.Text.Encoding.Unicode);
 		while (SRs.Peek() >= 0) {
-			string TempReadd = SRs.ReadLine();
-			SWs.WriteLine(TempReadd);
+			SWs.WriteLine(SRs.ReadLine());
 		}
 		
 		SRs.Close();
@@ -1320,7 +1318,7 @@ internal static class AppCore
 			if (counts[i] > 0) {
 				retstr += "|";
 			}
-			for (int s = 1; s <= VisualBasicCompat.CInt((double)(counts[i] * 600 / (MaxData + 1))); s++) {
+			for (int s = 1; s <= VisualBasicCompat.CInt(counts[i] * 600 / (MaxData + 1)); s++) {
 				retstr += "|";
 			}
 			if (counts[i] > 0) {
