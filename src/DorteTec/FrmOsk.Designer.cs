@@ -134,7 +134,7 @@ namespace DorteTec
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "FrmOsk";
             this.Text = "Onscreen Keyboard";
-            this.SizeChanged += new System.EventHandler(this.Form1_SizeChanged);
+            this.SizeChanged += new System.EventHandler(this.FrmOsk_SizeChanged);
             this.Shown += new System.EventHandler(this.FrmOsk_Shown);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.ResumeLayout(false);

@@ -391,7 +391,7 @@ namespace DorteTec
         }
 
 
-        private void Form1_SizeChanged(object sender, EventArgs e)
+        private void FrmOsk_SizeChanged(object sender, EventArgs e)
         {
             redopanel();
         }

@@ -91,7 +91,7 @@ namespace DorteTec
 
         public FrmQuestion(int questions, int ForcedAnswer)
         {
-            base.Load += Form1_Load;
+            base.Load += FrmQuestion_Load;
             base.FormClosing += Question_FormClosing;
             myquestions = questions;
 
@@ -108,7 +108,7 @@ namespace DorteTec
         {
             TmrCountDown.Enabled = false;
 
-            int loop = 0;;
+            int loop = 0;
 
             nextwordtries += 1;
 
@@ -645,7 +645,7 @@ namespace DorteTec
                             // and adds the correct remainder of the answer. For example, a
                             // 5-letter answer gives the tile's first 2 letters plus the answer's
                             // last 3.
-                            int takeawayreal = (int)(quizanswer[quizpos].Length / 2);
+                            int takeawayreal = quizanswer[quizpos].Length / 2;
                             int takeaway = quizanswer[quizpos].Length - takeawayreal;
                             if (takeawayreal == 0 && takeaway == 1)
                             {
@@ -760,8 +760,8 @@ namespace DorteTec
             // Overwrites one random tile with the correct answer. The sort in UI_Refresh then
             // moves it to its alphabetical place. A distractor that happens to equal the answer
             // also counts as correct.
-            int temp4 = (int)(VisualBasicCompat.Rnd() * questionbuttons) + 1;
-            butt[temp4].Text = quizanswer[quizpos];
+            int answerslot = (int)(VisualBasicCompat.Rnd() * questionbuttons) + 1;
+            butt[answerslot].Text = quizanswer[quizpos];
 
             UI_Refresh();
 
@@ -1247,7 +1247,7 @@ namespace DorteTec
             AppCore.qformy = this.Location.Y;
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FrmQuestion_Load(object sender, EventArgs e)
         {
             quizscale = AppCore.rangelimitS(AppCore.GetIniVal("Quizscale", "1"), 1, 3, 0.05);
             this.BackColor = ThemeUtil.ColorNum(0);
@@ -1278,9 +1278,9 @@ namespace DorteTec
                     tmp.FlatAppearance.BorderSize = Button1.FlatAppearance.BorderSize;
 
                     this.Controls.Add(tmp);
-                    int tmpnum = (y) + (x * 4) + 1;
-                    butt[tmpnum] = tmp;
-                    butt[tmpnum].Click += ButtonClick;
+                    int slot = y + (x * 4) + 1;
+                    butt[slot] = tmp;
+                    butt[slot].Click += ButtonClick;
                 }
             }
 
@@ -1325,8 +1325,7 @@ namespace DorteTec
                 else if (LblTimer.Visible)
                 {
                     Control tmp = null;
-                    string abc = "XXX-TimeRanOut";
-                    answered(abc, ref tmp);
+                    answered("XXX-TimeRanOut", ref tmp);
                 }
                 ttick = 0;
             }
@@ -1359,14 +1358,13 @@ namespace DorteTec
             {
                 ctrl.Width = VisualBasicCompat.CInt(ctrl.Width * quizscale);
                 ctrl.Height = VisualBasicCompat.CInt(ctrl.Height * quizscale);
-                if (ctrl.Anchor == AnchorStyles.None || ctrl.Anchor == (AnchorStyles)(AnchorStyles.Top | AnchorStyles.Left))
+                if (ctrl.Anchor == AnchorStyles.None || ctrl.Anchor == (AnchorStyles.Top | AnchorStyles.Left))
                 {
                     ctrl.Top = VisualBasicCompat.CInt(ctrl.Top * quizscale);
                     ctrl.Left = VisualBasicCompat.CInt(ctrl.Left * quizscale);
                 }
 
-                Font sysfon = new Font(ctrl.Font.Name, VisualBasicCompat.CInt(ctrl.Font.Size * quizscale));
-                ctrl.Font = sysfon;
+                ctrl.Font = new Font(ctrl.Font.Name, VisualBasicCompat.CInt(ctrl.Font.Size * quizscale));
             }
 
             // Cloned after scaling, so the button font sizes in UI_Refresh start from the scaled
