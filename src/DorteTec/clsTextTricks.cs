@@ -178,13 +178,13 @@ namespace DorteTec
                         case "tohtmlunicode":
                             string old1 = "";
                             string old2 = "";
-                            string old3 = ToHtmlUnicode(srclin, ref old1, ref old2);
+                            ToHtmlUnicode(srclin, ref old1, ref old2);
                             srclin = old2;
                             break;
                         case "tohtmlunicodedec":
                             string dold1 = "";
                             string dold2 = "";
-                            string dold3 = ToHtmlUnicode(srclin, ref dold1, ref dold2);
+                            ToHtmlUnicode(srclin, ref dold1, ref dold2);
                             srclin = dold1;
                             break;
                         case "htmlconv":
@@ -224,7 +224,7 @@ namespace DorteTec
                                 {
                                     string old1b = "";
                                     string old2b = "";
-                                    string old3b = ToHtmlUnicode(element, ref old1b, ref old2b);
+                                    ToHtmlUnicode(element, ref old1b, ref old2b);
                                     element = old2b;
                                 }
                                 m.Append(element);
@@ -365,9 +365,8 @@ namespace DorteTec
                                 var2 = "<eol>";
                                 var1 = "<sol>";
                             }
-                            string tmpd = srclin.Replace(VisualBasicCompat.Chr(10), VisualBasicCompat.Chr(13));
                             System.Text.StringBuilder m2 = new System.Text.StringBuilder();
-                            tmpd = FilePaths.FixCR(srclin, 0);
+                            string tmpd = FilePaths.FixCR(srclin, 0);
                             // Each line becomes var1 + line + var2, so "x" gives "<sol>x<eol>" by
                             // default.
                             for (int i6 = 0; i6 <= StringSplitter.CountItems(tmpd, VisualBasicCompat.Chr(13)); i6++)
