@@ -54,8 +54,8 @@ namespace DorteTec
             Opacity = 0;
             this.BringToFront();
 
-            string fontil = AppCore.GetIniVal("DefaultListFont", "");
-            if (fontil=="") {LstResults.Font = new Font(FontFamily.GenericMonospace, 12);} else {LstResults.Font = new Font(fontil,12);}
+            string listfont = AppCore.GetIniVal("DefaultListFont", "");
+            if (listfont=="") {LstResults.Font = new Font(FontFamily.GenericMonospace, 12);} else {LstResults.Font = new Font(listfont,12);}
             DefineDataGrid();
             LstResults.Height = LstResults.Parent.Height;
             if (AppCore.UiTheme!="" && AppCore.UiTheme!="default") {splitContainer1.BackColor = ThemeUtil.ColorNum(-1);}
@@ -68,8 +68,8 @@ namespace DorteTec
             string[] DictFiles = Directory.GetFiles(FilePaths.PathFix(AppCore.respath + FilePaths.slash + "dict"), "*.dic");
             for (int y = 0; y < DictFiles.Length; y++)
             {
-                var xxx = DictFiles[y];
-                string SuggestedDictionary = xxx.Replace(".dic", "").Replace(AppCore.respath + FilePaths.slash + "dict" + FilePaths.slash, "").Replace("./", "");
+                var dictfile = DictFiles[y];
+                string SuggestedDictionary = dictfile.Replace(".dic", "").Replace(AppCore.respath + FilePaths.slash + "dict" + FilePaths.slash, "").Replace("./", "");
                 // A study_native dictionary always wins. A native_study one is taken only if
                 // nothing has been chosen yet, although a later study_native file still replaces
                 // it.
@@ -490,13 +490,13 @@ namespace DorteTec
             if (mytemplate.Length == 0)
             {
                 // if there is no manual defination find using template
-                string dencat2 = AppCore.GetSplitter(results[selectedindex]);
-                string tempname2 = StringSplitter.GetItem(results[selectedindex], dencat2, 2);
+                string linesplitter = AppCore.GetSplitter(results[selectedindex]);
+                string tempname2 = StringSplitter.GetItem(results[selectedindex], linesplitter, 2);
                 string mytemplate2 = AppCore.GetTemplate(tempname2);
-                string dencat3 = AppCore.GetSplitter(mytemplate2);
+                string templatesplitter = AppCore.GetSplitter(mytemplate2);
                 // Without Dict_AddItems, the field names come from the entry's template, starting
                 // at its third item. Each name is prefixed with ";".
-                for (int i = 3; i <= StringSplitter.CountItems(mytemplate2, dencat3); i++) { mytemplate += ";" + StringSplitter.GetItem(mytemplate2, dencat3, i); }
+                for (int i = 3; i <= StringSplitter.CountItems(mytemplate2, templatesplitter); i++) { mytemplate += ";" + StringSplitter.GetItem(mytemplate2, templatesplitter, i); }
             }
             
             string columndefsplit = AppCore.GetSplitter(mytemplate);
@@ -581,9 +581,9 @@ namespace DorteTec
                 VisualBasicCompat.MsgBox("Your wordlist does not support this language (" + mytemplate + ")");
                 return;
             }
-            string bits3 = AppCore.GetSplitter(usewhichtemplate);
-            string templatename = StringSplitter.GetItem(usewhichtemplate, bits3, 2);
-            string editmodetext = bits3 + "WRD-V1" + bits3 + templatename + bits3;
+            string wordsplitter = AppCore.GetSplitter(usewhichtemplate);
+            string templatename = StringSplitter.GetItem(usewhichtemplate, wordsplitter, 2);
+            string editmodetext = wordsplitter + "WRD-V1" + wordsplitter + templatename + wordsplitter;
 
             // Read Previous Template
             for (int j = 1; j <= StringSplitter.CountItems(mytemplate, templatesplitbits); j++)
