@@ -289,7 +289,7 @@ namespace DorteTec
                         break;
                     }
 
-                    string nothing = sr.ReadLine();
+                    sr.ReadLine();
                     srpos++;
                 }
 
@@ -358,7 +358,7 @@ namespace DorteTec
                     tw.WriteLine(templin);
                 }
 
-                string nothing2 = sr.ReadLine();
+                sr.ReadLine();
 
                 // The "*DELETE*" marker drops line i instead of writing a replacement.
                 if( lin != "*DELETE*")

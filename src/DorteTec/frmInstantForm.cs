@@ -35,9 +35,9 @@ namespace DorteTec
 			{
 				string lin = sr.ReadLine();
 				string ch = AppCore.GetSplitter(lin);
-				string gp = StringSplitter.GetItem(lin, ch, 1);
+				string id = StringSplitter.GetItem(lin, ch, 1);
 				
-				if (gp.Equals("FRM-V1"))
+				if (id.Equals("FRM-V1"))
 					ifrm.fromstring(lin);
 				else
 					AppCore.ReadWordLine(lin, -1, true, ref sr);
@@ -62,8 +62,7 @@ namespace DorteTec
 		public void FormShown(object sender, EventArgs e)
 		{
 			((Form)sender).Opacity = 0;
-			double op = this.opacity2;
-			ThemeUtil.FadeIn((Form)sender, op);
+			ThemeUtil.FadeIn((Form)sender, opacity2);
 		}
 
 		public void FormClosingevt(object sender, FormClosingEventArgs e)
@@ -75,13 +74,13 @@ namespace DorteTec
 			{
 				if (ncnt.GetType() == typeof(GroupBox))
 				{
-					string mmned = "0";
+					string collapsed = "0";
 					// A group box 32 pixels high or less counts as collapsed and is stored as "1",
 					// otherwise "0".
 					if (ncnt.Height <= 32)
-						mmned = "1";
+						collapsed = "1";
 
-					AppCore.SetIniVal("GroupMin_" + ncnt.Text, mmned);
+					AppCore.SetIniVal("GroupMin_" + ncnt.Text, collapsed);
 				}
 			}
 		}
