@@ -64,25 +64,25 @@ namespace DorteTec
             AppCore.SetIniVal(OskIniHeader + "LockedY", "", true);
             AppCore.SetIniVal(OskIniHeader + "DoubleLock", "", true);
 
-            string ll = AppCore.respath + FilePaths.slash + "osk" + FilePaths.slash + filen + ".osk";
+            string path = AppCore.respath + FilePaths.slash + "osk" + FilePaths.slash + filen + ".osk";
 
-            if (!(FilePaths.exists(ll))) return;
+            if (!FilePaths.exists(path)) return;
 
             ButArray = null;
             ButArraySettings = null;
-            int orgctr = 0;
+            int row = 0;
             TotalButtonsX = 0;
             TotalButtonsY = 0;
 
-            StreamReader fil = new StreamReader(FilePaths.PathFix(ll));
+            StreamReader fil = new StreamReader(FilePaths.PathFix(path));
 
             while (fil.Peek() >= 0)
             {
                 string lin = fil.ReadLine();
-                string kk = AppCore.GetSplitter(lin);
-                string f1 = StringSplitter.GetItem(lin, kk, 1);
+                string splitter = AppCore.GetSplitter(lin);
+                string id = StringSplitter.GetItem(lin, splitter, 1);
 
-                if (f1.Equals("OSK-V1"))
+                if (id.Equals("OSK-V1"))
                 {
                     if (ButArray == null)
                     {
@@ -105,15 +105,15 @@ namespace DorteTec
 
                     for (int i = 1; i <= lastx; i++)
                     {
-                        string b1 = StringSplitter.GetItem(keys, i);
+                        string key = StringSplitter.GetItem(keys, i);
                         string bset = StringSplitter.GetItem(settings, i);
 
-                        if (b1.Length > 0)
+                        if (key.Length > 0)
                         {
                             // TotalButtonsX counts list items, not expanded cells. TotalButtonsY
                             // holds the highest row index with a key, not a row count.
                             if (i > TotalButtonsX) TotalButtonsX = i;
-                            if (orgctr > TotalButtonsY) TotalButtonsY = orgctr;
+                            if (row > TotalButtonsY) TotalButtonsY = row;
                         }
 
                         // The first '-' item of a setting is a repeat count. A count of 3 writes
@@ -121,17 +121,17 @@ namespace DorteTec
                         // keys.
                         for (int rept = VisualBasicCompat.CInt(StringSplitter.GetItem(bset, "-", 0)); rept > 1; rept--)
                         {
-                            ButArray[arrpos, orgctr] = b1;
-                            ButArraySettings[arrpos, orgctr] = bset;
+                            ButArray[arrpos, row] = key;
+                            ButArraySettings[arrpos, row] = bset;
                             arrpos++;
                         }
-                        ButArray[arrpos, orgctr] = b1;
-                        ButArraySettings[arrpos, orgctr] = bset;
+                        ButArray[arrpos, row] = key;
+                        ButArraySettings[arrpos, row] = bset;
                         arrpos++;
 
                     }
 
-                    orgctr++;
+                    row++;
                 }
                 else
                 {
@@ -145,7 +145,7 @@ namespace DorteTec
             // Read only after the whole file, once every line has gone through ReadWordLine.
             lockedx = VisualBasicCompat.CInt(AppCore.GetIniVal(OskIniHeader + "LockedX", "0"));
             lockedy = VisualBasicCompat.CInt(AppCore.GetIniVal(OskIniHeader + "LockedY", "0"));
-            doublelock = (VisualBasicCompat.CInt(AppCore.GetIniVal(OskIniHeader + "DoubleLock", "0")) == 1) ? true : false;
+            doublelock = VisualBasicCompat.CInt(AppCore.GetIniVal(OskIniHeader + "DoubleLock", "0")) == 1;
 
         }
 
