@@ -124,7 +124,7 @@ namespace DorteTec
                     if (z < 0) z = 0;
 
                     String r = VisualBasicCompat.SafeSub(s, z, s.Length - z);
-                    int dum = 0;
+                    int leftwidth = 0;
                     int corr = 0;
                     int post = 0;
 
@@ -135,12 +135,13 @@ namespace DorteTec
                     {
                         if (l.Length > 0)
                         {
-                            dum = Cfunc.QuickBlit(l, dum, fontsz * c, fontsz, textcolor, Color.DarkGray, b, FontMode, FixedWid);
+                            leftwidth = Cfunc.QuickBlit(l, leftwidth, fontsz * c, fontsz, textcolor, Color.DarkGray, b, FontMode, FixedWid);
                             // Pulls the cursor glyph back by half a cell so the bar of " |" sits
                             // at the join between the left text and the rest. For example, fontsz
-                            // 24 and dum 120 give corr 108. When nothing was drawn, it stays at 0.
-                            corr = dum - fontsz / 2;
-                            if (dum == 0) corr = 0;
+                            // 24 and a left width of 120 give corr 108. When nothing was drawn, it
+                            // stays at 0.
+                            corr = leftwidth - fontsz / 2;
+                            if (leftwidth == 0) corr = 0;
                         }
 
 
@@ -153,7 +154,7 @@ namespace DorteTec
 
                     }
                     // The right-hand text starts after the left text plus the capped cursor gap.
-                    dum += Cfunc.QuickBlit(r, dum + post, fontsz * c, fontsz, textcolor, Color.DarkGray, b, FontMode, FixedWid);
+                    Cfunc.QuickBlit(r, leftwidth + post, fontsz * c, fontsz, textcolor, Color.DarkGray, b, FontMode, FixedWid);
 
                 }
                 else
