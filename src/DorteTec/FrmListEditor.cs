@@ -195,7 +195,7 @@ namespace DorteTec
             dgrid.BringToFront();
             
             dgrid.MultiSelect = false;
-            dgrid.Font = new Font(AppCore.DefaultFont, (float)8.25);
+            dgrid.Font = new Font(AppCore.DefaultFont, 8.25f);
             dgrid.ColumnCount = 0;
             dgrid.ReadOnly = true;
             dgrid.RowHeadersWidth = 16;

@@ -127,7 +127,7 @@ namespace DorteTec
             intfinds = WordSearch(AppCore.respath + FilePaths.slash + "dict" + FilePaths.slash + cboDictionary.Text + ".dic", TxtSearchFor.Text.ToString(), "main", 1000, "word", "");
             // This is read after WordSearch because the dictionary file itself sets
             // Dict_DetailsLayout.
-            mainDetails = (string)AppCore.GetIniVal("Dict_DetailsLayout", "");
+            mainDetails = AppCore.GetIniVal("Dict_DetailsLayout", "");
 
             if (intfinds > 0)
             {

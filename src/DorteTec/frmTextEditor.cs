@@ -491,8 +491,8 @@ namespace DorteTec
             StreamReader sr = null;
             if (AppCore.GetIniVal("SelectedFileFormat", "").Length > 0)
             {
-                Encoding dr2 = Encoding.GetEncoding(AppCore.GetIniVal("SelectedFileFormat", ""));
-                sr = new StreamReader(ofd.FileName, dr2);
+                Encoding encoding = Encoding.GetEncoding(AppCore.GetIniVal("SelectedFileFormat", ""));
+                sr = new StreamReader(ofd.FileName, encoding);
                 
             }
             else
@@ -500,13 +500,12 @@ namespace DorteTec
             {
                 sr = new StreamReader(ofd.FileName);
             }
-            String holy = FilePaths.FixCR(sr.ReadToEnd(), 0);
+            String text = FilePaths.FixCR(sr.ReadToEnd(), 0);
             sr.Close();
-            int num = StringSplitter.CountItems(holy, VisualBasicCompat.Chr(13));
 
             // After FixCR the text is split on CR alone, so each CR-separated piece becomes one
             // line.
-            linearray = holy.Split((char)13);
+            linearray = text.Split((char)13);
             xorigin = 0;
             yorigin = 0;
             RedrawText();
