@@ -736,9 +736,7 @@ namespace DorteTec
 
                 int sd = element.ToCharArray()[0];
                 string u1 = sd.ToString();
-                string u2;
-                int x = element.ToCharArray()[0];
-                u2 = x.ToString("x");
+                string u2 = sd.ToString("x");
                 m.Append(element + "    " + u1.PadRight(7).Substring(0, 7));
                 m.Append("    " + u2.PadRight(7).Substring(0, 7) + descr(element));
                 m.Append(System.Environment.NewLine);
@@ -773,16 +771,16 @@ namespace DorteTec
 
         /// <summary>
         /// Uses only the first CR item of path as the root. Returns all Delete lines, then all
-        /// RMDir lines. f2 already ends with a newline, so the added one leaves a blank line
+        /// RMDir lines. files already ends with a newline, so the added one leaves a blank line
         /// between the two sections.
         /// </summary>
         public static string MakeUninstall(string path)
         {//returns answer in CRLF sep list
 
-            string f1 = "";
-            string f2 = "";
-            MakeUninstallDir(StringSplitter.GetItem(path, VisualBasicCompat.Chr(13), 0), StringSplitter.GetItem(path, VisualBasicCompat.Chr(13), 0), ref f1, ref f2);
-            return f2 + System.Environment.NewLine + f1;
+            string folders = "";
+            string files = "";
+            MakeUninstallDir(StringSplitter.GetItem(path, VisualBasicCompat.Chr(13), 0), StringSplitter.GetItem(path, VisualBasicCompat.Chr(13), 0), ref folders, ref files);
+            return files + System.Environment.NewLine + folders;
         }
 
         public static void MakeUninstallDir(string rootpath, string path, ref string folders, ref string files)
