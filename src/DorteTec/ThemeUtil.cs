@@ -625,16 +625,15 @@ namespace DorteTec
         
         public static void FadeOut(Form form, double op)
         {
-            double num = op;
-            double d = 0;
+            double opacity = op;
             // Opacity falls in steps of 0.05, which is 20 steps from 1.0. The last opacity set is
             // the last step above 0, so the form is not fully hidden by this loop.
-            while (num > d)
+            while (opacity > 0)
             {
-                form.Opacity = num;
+                form.Opacity = opacity;
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
-                num += -0.05;
+                opacity -= 0.05;
             }
         }
 
